@@ -1,8 +1,12 @@
 using System;
+using System.Collections.Generic;
+using System.Configuration;
 using System.Diagnostics;
+using System.Net;
 using System.Net.Sockets;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
+using System.Threading;
 using System.Windows.Forms;
 
 internal partial class Module1
@@ -622,20 +626,20 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void OnAddressesChanged(CyraVikDelegateImp* self, std.hv* currentAddresses)
+    internal static unsafe void OnAddressesChanged(ServiceDelegateImp* self, std.hv* currentAddresses)
     {
         bcc(currentAddresses);
     }
 
-    internal static unsafe void CyraVikDelegateImpDtor(CyraVikDelegateImp* self)
+    internal static unsafe void ServiceDelegateImpDtor(ServiceDelegateImp* self)
     {
     }
 
-    internal static unsafe void OnServiceUpdated(CyraVikDelegateImp* self)
+    internal static unsafe void OnServiceUpdated(ServiceDelegateImp* self)
     {
     }
 
-    internal static unsafe void OnRunningChanged(CyraVikDelegateImp* self, [MarshalAs(UnmanagedType.U1)] bool isRunning)
+    internal static unsafe void OnRunningChanged(ServiceDelegateImp* self, [MarshalAs(UnmanagedType.U1)] bool isRunning)
     {
     }
 
@@ -643,7 +647,7 @@ internal partial class Module1
     /// The download panel appears only when the check reports the version is not the latest. The
     /// panel is reached through the GCHandle at +4.
     /// </summary>
-    internal static unsafe void OnVersionChecked(CyraVikDelegateImp* self, [MarshalAs(UnmanagedType.U1)] bool isLatestVersion)
+    internal static unsafe void OnVersionChecked(ServiceDelegateImp* self, [MarshalAs(UnmanagedType.U1)] bool isLatestVersion)
     {
         if (!isLatestVersion)
         {
@@ -745,7 +749,7 @@ internal partial class Module1
         {
             if (addressesMemory != null)
             {
-                addresses = awx(addressesMemory, (CyraVikDelegate*)*(int*)self, self, (UDPSender*)*(int*)((IntPtr)self + 4));
+                addresses = awx(addressesMemory, (ServiceDelegate*)*(int*)self, self, (UDPSender*)*(int*)((IntPtr)self + 4));
             }
             else
             {
@@ -845,9 +849,9 @@ internal partial class Module1
         axc((ServiceAddresses*)*(int*)((IntPtr)self + 12));
     }
 
-    internal static unsafe CyraVikDelegate* GetDelegate(CPPWrapper* self)
+    internal static unsafe ServiceDelegate* GetDelegate(CPPWrapper* self)
     {
-        return (CyraVikDelegate*)*(int*)self;
+        return (ServiceDelegate*)*(int*)self;
     }
 
     internal static unsafe boost.exception_detail.ca* ErrorInfoHolderCtor(boost.exception_detail.ca* self)
@@ -1282,5 +1286,765 @@ internal partial class Module1
     {
         *(int*)self = (int)((IntPtr)GCHandle.Alloc(null)).ToPointer();
         return self;
+    }
+
+    [DebuggerStepThrough]
+    internal static unsafe it* ManagedHandleAssign(it* self, UDPReceiverWinDotNetManaged t)
+    {
+        GCHandle gchandle = (GCHandle)new IntPtr(*(int*)self);
+        gchandle.Target = t;
+        return self;
+    }
+
+    internal static unsafe UDPReceiverWinDotNetManaged ManagedHandleGet(it* self)
+    {
+        return (UDPReceiverWinDotNetManaged)((GCHandle)new IntPtr(*(int*)self)).Target;
+    }
+
+    [DebuggerStepThrough]
+    internal static unsafe void ManagedHandleDtor(it* self)
+    {
+        ((GCHandle)new IntPtr(*(int*)self)).Free();
+        *(int*)self = 0;
+    }
+
+    /// <summary>
+    /// c_str: the text lies in place at +4 while the capacity at +24 is below 16, else at the
+    /// pointer stored there.
+    /// </summary>
+    internal static unsafe sbyte* cmc(std.az* self)
+    {
+        if ((uint)*(int*)((IntPtr)self + 24) < 16U)
+        {
+            return (sbyte*)((IntPtr)self + 4);
+        }
+        return (sbyte*)*(int*)((IntPtr)self + 4);
+    }
+
+    internal static unsafe String cmb(std.az* self)
+    {
+        return new String(cmc(self), 0, *(int*)((IntPtr)self + 20));
+    }
+
+    /// <summary>
+    /// Constructs the string from text's characters (ASCII); 16 or more go to allocated storage.
+    /// </summary>
+    internal static unsafe std.az* StringCtor(std.az* self, String text)
+    {
+        int length = text.Length;
+        sbyte* chars = (sbyte*)((IntPtr)self + 4);
+        int capacity = 15;
+        *(int*)self = 0;
+        if (length >= 16)
+        {
+            chars = (sbyte*)@new((uint)length + 1U);
+            *(int*)((IntPtr)self + 4) = (int)chars;
+            capacity = length;
+        }
+        for (int index = 0; index < length; index++)
+        {
+            chars[index] = (sbyte)text[index];
+        }
+        chars[length] = 0;
+        *(int*)((IntPtr)self + 20) = length;
+        *(int*)((IntPtr)self + 24) = capacity;
+        return self;
+    }
+
+    internal static unsafe void StringDtor(std.az* self)
+    {
+        if ((uint)*(int*)((IntPtr)self + 24) >= 16U)
+        {
+            delete((void*)*(int*)((IntPtr)self + 4));
+        }
+        *(int*)((IntPtr)self + 20) = 0;
+        *(int*)((IntPtr)self + 24) = 15;
+    }
+
+    internal static void arh()
+    {
+        throw new InvalidOperationException("vector<T> too long");
+    }
+
+    internal static unsafe short* ari(std.cr* self, uint _Count)
+    {
+        return (short*)@new(_Count * 2U);
+    }
+
+    internal static unsafe void bbe(std.gp* self)
+    {
+        ExceptionDtor((std.exception*)self);
+    }
+
+    /// <summary>
+    /// Makes the vector<unsigned char> hold a copy of count bytes, reallocating when its capacity
+    /// is smaller.
+    /// </summary>
+    internal static unsafe void ByteVectorAssign(std.ij* self, byte* data, uint count)
+    {
+        if ((uint)(*(int*)((IntPtr)self + 20) - *(int*)((IntPtr)self + 12)) < count)
+        {
+            delete((void*)*(int*)((IntPtr)self + 12));
+            byte* storage = (byte*)@new(count);
+            *(int*)((IntPtr)self + 12) = (int)storage;
+            *(int*)((IntPtr)self + 20) = (int)storage + (int)count;
+        }
+        memmove_s((void*)*(int*)((IntPtr)self + 12), count, data, count);
+        *(int*)((IntPtr)self + 16) = *(int*)((IntPtr)self + 12) + (int)count;
+    }
+
+    internal static unsafe byte* bnh(boost.ir* self, uint _Count)
+    {
+        return _Count == 0U ? null : (byte*)@new(_Count);
+    }
+
+    internal static unsafe SharedBuffer** bkc(boost.cj* self, uint _Count)
+    {
+        return _Count == 0U ? null : (SharedBuffer**)@new(_Count * 4U);
+    }
+
+    internal static unsafe void bet(boost.cj* self)
+    {
+        void* buffer = (void*)*(int*)self;
+        if (buffer != null)
+        {
+            delete(buffer);
+        }
+    }
+
+    /// <summary>
+    /// push_back: stores the byte at the back (+12) and advances it, wrapping at the end of
+    /// storage. When the ring is full the back is the front, so the oldest byte is overwritten and
+    /// the front moves on with the back.
+    /// </summary>
+    internal static unsafe void bda(boost.ir* self, byte item)
+    {
+        int capacity = *(int*)((IntPtr)self + 4) - *(int*)self;
+        if (capacity == 0)
+        {
+            return;
+        }
+        int back = *(int*)((IntPtr)self + 12);
+        *(byte*)back = item;
+        back++;
+        if (back == *(int*)((IntPtr)self + 4))
+        {
+            back = *(int*)self;
+        }
+        *(int*)((IntPtr)self + 12) = back;
+        if (*(int*)((IntPtr)self + 16) == capacity)
+        {
+            *(int*)((IntPtr)self + 8) = back;
+        }
+        else
+        {
+            *(int*)((IntPtr)self + 16) = *(int*)((IntPtr)self + 16) + 1;
+        }
+    }
+
+    /// <summary>
+    /// The pointer ring's push_back, as bda with 4-byte slots.
+    /// </summary>
+    internal static unsafe void BufferRingPushBack(boost.cj* self, SharedBuffer* item)
+    {
+        int capacity = *(int*)((IntPtr)self + 4) - *(int*)self >> 2;
+        if (capacity == 0)
+        {
+            return;
+        }
+        int back = *(int*)((IntPtr)self + 12);
+        *(int*)back = (int)item;
+        back += 4;
+        if (back == *(int*)((IntPtr)self + 4))
+        {
+            back = *(int*)self;
+        }
+        *(int*)((IntPtr)self + 12) = back;
+        if (*(int*)((IntPtr)self + 16) == capacity)
+        {
+            *(int*)((IntPtr)self + 8) = back;
+        }
+        else
+        {
+            *(int*)((IntPtr)self + 16) = *(int*)((IntPtr)self + 16) + 1;
+        }
+    }
+
+    internal static unsafe CondVarWin32* CondVarCtor(CondVarWin32* self)
+    {
+        *(int*)((IntPtr)self + 4) = (int)CreateEventW(null, 0, 0, null);
+        return self;
+    }
+
+    internal static unsafe void CondVarDtor(CondVarWin32* self)
+    {
+        CloseHandle((void*)*(int*)((IntPtr)self + 4));
+    }
+
+    internal static unsafe SyncedSectionWin32* SyncedSectionCtor(SyncedSectionWin32* self)
+    {
+        InitializeCriticalSectionAndSpinCount((_RTL_CRITICAL_SECTION*)((IntPtr)self + 4), 4000U);
+        return self;
+    }
+
+    internal static unsafe void SyncedSectionDtor(SyncedSectionWin32* self)
+    {
+        DeleteCriticalSection((_RTL_CRITICAL_SECTION*)((IntPtr)self + 4));
+    }
+
+    internal static unsafe SimpleThreadWinDotNet* att(SimpleThreadWinDotNet* self, IndepSimpleRunner* indepSimpleRunner)
+    {
+        ThreadHandleCtor((cb*)((IntPtr)self + 4));
+        ThreadHandleAssign((cb*)((IntPtr)self + 4), new SimpleThreadWinDotNetManaged(indepSimpleRunner));
+        return self;
+    }
+
+    /// <summary>
+    /// The runner's work is a delegate held by the GCHandle in its first slot.
+    /// </summary>
+    internal static unsafe IndepSimpleRunner* SimpleRunnerCtor(IndepSimpleRunner* self, ThreadStart work)
+    {
+        *(int*)self = (int)((IntPtr)GCHandle.Alloc(work)).ToPointer();
+        return self;
+    }
+
+    /// <summary>
+    /// A vector<short> of size zeroed samples (the aux holder at +0, the allocator at +8) and the id.
+    /// </summary>
+    internal static unsafe SharedBuffer* SharedBufferCtor(SharedBuffer* self, uint size, int id)
+    {
+        ContainerAuxCtorCu((std.cu*)self, (std.cr*)((IntPtr)self + 8));
+        ShortVectorBuy((std.cd*)self, size);
+        *(int*)((IntPtr)self + 16) = *(int*)((IntPtr)self + 20);
+        SharedBufferSetId(self, id);
+        return self;
+    }
+
+    /// <summary>
+    /// count SharedBuffers of size samples, ids 0 to count - 1; wait says whether taking a filled
+    /// buffer waits for one.
+    /// </summary>
+    internal static unsafe SharedBuffers* aui(SharedBuffers* self, ushort size, int count, [MarshalAs(UnmanagedType.U1)] bool wait)
+    {
+        std.ce* buffers = (std.ce*)((IntPtr)self + 4);
+        int first = (int)@new((uint)count * 4U);
+        *(int*)buffers = 0;
+        *(int*)((IntPtr)buffers + 12) = first;
+        *(int*)((IntPtr)buffers + 16) = first + count * 4;
+        *(int*)((IntPtr)buffers + 20) = first + count * 4;
+        for (int id = 0; id < count; id++)
+        {
+            *(int*)(first + id * 4) = (int)SharedBufferCtor((SharedBuffer*)@new(28U), size, id);
+        }
+        BufferRingCtor((boost.cj*)((IntPtr)self + 28), (uint)count, BufferPtrAllocatorCtor((std.cg*)((IntPtr)buffers + 8)));
+        CondVarCtor((CondVarWin32*)((IntPtr)self + 48));
+        SyncedSectionCtor((SyncedSectionWin32*)((IntPtr)self + 56));
+        *(sbyte*)((IntPtr)self + 84) = wait ? (sbyte)1 : (sbyte)0;
+        *(int*)((IntPtr)self + 88) = 0;
+        return self;
+    }
+
+    internal static unsafe void auj(SharedBuffers* self)
+    {
+        std.ce* buffers = (std.ce*)((IntPtr)self + 4);
+        uint count = BufferPtrVectorSize(buffers);
+        for (uint index = 0U; index < count; index++)
+        {
+            std.cd* buffer = (std.cd*)*(int*)BufferPtrVectorAt(buffers, index);
+            ShortVectorTidy(buffer);
+            ContainerAuxDtorCu((std.cu*)buffer);
+            delete((void*)buffer);
+        }
+        delete((void*)*(int*)((IntPtr)buffers + 12));
+        BufferRingDtor((boost.cj*)((IntPtr)self + 28));
+        CondVarDtor((CondVarWin32*)((IntPtr)self + 48));
+        SyncedSectionDtor((SyncedSectionWin32*)((IntPtr)self + 56));
+    }
+
+    /// <summary>
+    /// The capture side's next buffer to fill: the buffers are taken in turn.
+    /// </summary>
+    internal static unsafe SharedBuffer* SharedBuffersNextFree(SharedBuffers* self)
+    {
+        std.ce* buffers = (std.ce*)((IntPtr)self + 4);
+        uint index = (uint)*(int*)((IntPtr)self + 88);
+        *(int*)((IntPtr)self + 88) = (int)((index + 1U) % BufferPtrVectorSize(buffers));
+        return (SharedBuffer*)*(int*)BufferPtrVectorAt(buffers, index);
+    }
+
+    internal static unsafe void SharedBuffersPush(SharedBuffers* self, SharedBuffer* buffer)
+    {
+        SyncedSectionEnter((SyncedSectionWin32*)((IntPtr)self + 56));
+        BufferRingPushBack((boost.cj*)((IntPtr)self + 28), buffer);
+        SyncedSectionLeave((SyncedSectionWin32*)((IntPtr)self + 56));
+        CondVarSignal((CondVarWin32*)((IntPtr)self + 48));
+    }
+
+    /// <summary>
+    /// Takes the oldest filled buffer. With none, it waits for one when the SharedBuffers were
+    /// made to wait, and returns null otherwise.
+    /// </summary>
+    internal static unsafe SharedBuffer* SharedBuffersPop(SharedBuffers* self)
+    {
+        boost.cj* ring = (boost.cj*)((IntPtr)self + 28);
+        while (true)
+        {
+            SyncedSectionEnter((SyncedSectionWin32*)((IntPtr)self + 56));
+            if (*(int*)((IntPtr)ring + 16) > 0)
+            {
+                SharedBuffer* buffer = (SharedBuffer*)*(int*)BufferRingAt(ring, 0U);
+                BufferRingPopFront(ring);
+                SyncedSectionLeave((SyncedSectionWin32*)((IntPtr)self + 56));
+                return buffer;
+            }
+            SyncedSectionLeave((SyncedSectionWin32*)((IntPtr)self + 56));
+            if (*(byte*)((IntPtr)self + 84) == 0)
+            {
+                return null;
+            }
+            CondVarWait((CondVarWin32*)((IntPtr)self + 48));
+        }
+    }
+
+    internal static unsafe CoreAudioWin* aqg(CoreAudioWin* self, SharedBuffers* sharedBuffers)
+    {
+        *(int*)((IntPtr)self + 4) = (int)sharedBuffers;
+        *(int*)((IntPtr)self + 8) = 0;
+        *(int*)((IntPtr)self + 12) = 0;
+        *(int*)((IntPtr)self + 16) = 0;
+        *(sbyte*)((IntPtr)self + 40) = 0;
+        return self;
+    }
+
+    /// <summary>
+    /// Opens the capture device and starts the capture thread.
+    /// </summary>
+    internal static unsafe void aql(CoreAudioWin* self, int __unnamed001, int __unnamed002)
+    {
+        *(int*)((IntPtr)self + 16) = (int)((IntPtr)GCHandle.Alloc(new LoopbackCapture())).ToPointer();
+        *(long*)((IntPtr)self + 24) = DateTime.UtcNow.Ticks;
+        *(long*)((IntPtr)self + 32) = 0L;
+        IntPtr audio = (IntPtr)self;
+        IndepSimpleRunner* runner = SimpleRunnerCtor((IndepSimpleRunner*)@new(4U), () => CoreAudioCapture((CoreAudioWin*)audio));
+        *(int*)((IntPtr)self + 8) = (int)runner;
+        IndepSimpleThread* thread = CreateSimpleThread(GetConcurrency(), runner);
+        *(int*)((IntPtr)self + 12) = (int)thread;
+        SimpleThreadRun((SimpleThreadWinDotNet*)thread);
+    }
+
+    /// <summary>
+    /// The capture thread's work: reads ahj / 2 frames into the next SharedBuffer (left half, then
+    /// right half), pushes it, and sleeps until the frames captured so far are due at 44.1 kHz.
+    /// </summary>
+    internal static unsafe void CoreAudioCapture(CoreAudioWin* self)
+    {
+        SharedBuffers* sharedBuffers = (SharedBuffers*)*(int*)((IntPtr)self + 4);
+        LoopbackCapture device = (LoopbackCapture)((GCHandle)new IntPtr(*(int*)((IntPtr)self + 16))).Target;
+        SharedBuffer* buffer = SharedBuffersNextFree(sharedBuffers);
+        int frames = ahj / 2;
+        short* left = ShortVectorAt((std.cd*)buffer, 0U);
+        device.Read(left, left + frames, frames);
+        SharedBuffersPush(sharedBuffers, buffer);
+        long captured = *(long*)((IntPtr)self + 32) + frames;
+        *(long*)((IntPtr)self + 32) = captured;
+        long wait = *(long*)((IntPtr)self + 24) + captured * TimeSpan.TicksPerSecond / 44100L - DateTime.UtcNow.Ticks;
+        if (wait > 0L)
+        {
+            Thread.Sleep(TimeSpan.FromTicks(wait));
+        }
+    }
+
+    internal static unsafe UDPSenderWinDotNet* ave(UDPSenderWinDotNet* self)
+    {
+        UdpClientHandleCtor((hy*)((IntPtr)self + 4));
+        UdpClientHandleAssign((hy*)((IntPtr)self + 4), new UdpClient());
+        return self;
+    }
+
+    /// <summary>
+    /// Sends the bytes as one datagram to the address's IP and port. A failed send drops them.
+    /// </summary>
+    internal static unsafe void UdpSenderSend(UDPSenderWinDotNet* self, IPPort* address, byte[] datagram)
+    {
+        try
+        {
+            UdpClientHandleGet((hy*)((IntPtr)self + 4)).Send(datagram, datagram.Length, cmb((std.az*)address), IPPortGetPort(address));
+        }
+        catch (SocketException)
+        {
+        }
+    }
+
+    /// <summary>
+    /// The map of IPPorts is a list in key order from the head node at +40 (+0 next, +4 previous,
+    /// +8 the IPPort); +44 counts the nodes.
+    /// </summary>
+    internal static unsafe ServiceAddresses* awx(ServiceAddresses* self, ServiceDelegate* serviceDelegate, CPPWrapper* wrapper, UDPSender* sender)
+    {
+        *(int*)((IntPtr)self + 4) = (int)serviceDelegate;
+        *(int*)((IntPtr)self + 8) = (int)wrapper;
+        *(int*)((IntPtr)self + 12) = (int)sender;
+        ManagedHandleCtor((it*)((IntPtr)self + 16));
+        int head = (int)@new(8U);
+        *(int*)head = head;
+        *(int*)(head + 4) = head;
+        *(int*)((IntPtr)self + 20) = 0;
+        *(int*)((IntPtr)self + 40) = head;
+        *(int*)((IntPtr)self + 44) = 0;
+        SyncedSectionCtor((SyncedSectionWin32*)((IntPtr)self + 48));
+        return self;
+    }
+
+    internal static unsafe void awy(ServiceAddresses* self)
+    {
+        ManagedHandleDtor((it*)((IntPtr)self + 16));
+        int head = *(int*)((IntPtr)self + 40);
+        int node = *(int*)head;
+        while (node != head)
+        {
+            int next = *(int*)node;
+            StringDtor((std.az*)(node + 8));
+            delete((void*)node);
+            node = next;
+        }
+        delete((void*)head);
+        SyncedSectionDtor((SyncedSectionWin32*)((IntPtr)self + 48));
+    }
+
+    /// <summary>
+    /// Starts receiving control messages on the ControlPort setting, joining the MulticastGroup
+    /// setting's group when it is set.
+    /// </summary>
+    internal static unsafe void axb(ServiceAddresses* self)
+    {
+        String multicastGroup = ConfigurationManager.AppSettings["MulticastGroup"];
+        UDPReceiverWinDotNetManaged receiver = new UDPReceiverWinDotNetManaged((UDPReceiverCallback*)self, int.Parse(ConfigurationManager.AppSettings["ControlPort"]), String.IsNullOrEmpty(multicastGroup) ? null : multicastGroup);
+        ManagedHandleAssign((it*)((IntPtr)self + 16), receiver);
+        receiver.run();
+    }
+
+    /// <summary>
+    /// Closes the receiver, disables every address and reports the empty list.
+    /// </summary>
+    internal static unsafe void axc(ServiceAddresses* self)
+    {
+        UDPReceiverWinDotNetManaged receiver = ManagedHandleGet((it*)((IntPtr)self + 16));
+        if (receiver != null)
+        {
+            receiver.close();
+            ManagedHandleAssign((it*)((IntPtr)self + 16), null);
+        }
+        SyncedSectionEnter((SyncedSectionWin32*)((IntPtr)self + 48));
+        int head = *(int*)((IntPtr)self + 40);
+        for (int node = *(int*)head; node != head; node = *(int*)node)
+        {
+            *(sbyte*)(node + 8 + 60) = 0;
+        }
+        SyncedSectionLeave((SyncedSectionWin32*)((IntPtr)self + 48));
+        ServiceAddressesReport(self);
+    }
+
+    /// <summary>
+    /// The IPPort for ip; a missing one is inserted in key order, disabled.
+    /// </summary>
+    internal static unsafe IPPort* ServiceAddressesAt(ServiceAddresses* self, String ip)
+    {
+        int head = *(int*)((IntPtr)self + 40);
+        int node = *(int*)head;
+        while (node != head && GlobalFunctions.CompareKeys(cmb((std.az*)(node + 8)), ip))
+        {
+            node = *(int*)node;
+        }
+        if (node != head && !GlobalFunctions.CompareKeys(ip, cmb((std.az*)(node + 8))))
+        {
+            return (IPPort*)(node + 8);
+        }
+        int inserted = (int)@new(72U);
+        StringCtor((std.az*)(inserted + 8), ip);
+        *(sbyte*)(inserted + 8 + 60) = 0;
+        *(int*)inserted = node;
+        *(int*)(inserted + 4) = *(int*)(node + 4);
+        *(int*)*(int*)(node + 4) = inserted;
+        *(int*)(node + 4) = inserted;
+        *(int*)((IntPtr)self + 44) = *(int*)((IntPtr)self + 44) + 1;
+        return (IPPort*)(inserted + 8);
+    }
+
+    /// <summary>
+    /// The UDPReceiverCallback: a datagram of 108 bytes or more is a ControlMsg (+0 the device's
+    /// audio port, +104 its volume). The sender's IP with that port becomes, or stays, an enabled
+    /// address seen now, and the volume becomes the VolumeInterpolator's target.
+    /// </summary>
+    internal static unsafe void ServiceAddressesReceived(ServiceAddresses* self, std.NativeBuffer* data, String ip)
+    {
+        if (ByteVectorSize((std.ij*)data) < 108U)
+        {
+            return;
+        }
+        ControlMsg* message = (ControlMsg*)ByteVectorAt((std.ij*)data, 0U);
+        SyncedSectionEnter((SyncedSectionWin32*)((IntPtr)self + 48));
+        IPPort* address = ServiceAddressesAt(self, ip);
+        bool changed = !IPPortIsEnabled(address);
+        *(int*)((IntPtr)address + 28) = *(int*)message;
+        *(long*)((IntPtr)address + 32) = DateTime.UtcNow.Ticks;
+        *(sbyte*)((IntPtr)address + 60) = 1;
+        SyncedSectionLeave((SyncedSectionWin32*)((IntPtr)self + 48));
+        StreamBuffer* streamBuffer = (StreamBuffer*)*(int*)(*(int*)((IntPtr)self + 8) + 20);
+        if (streamBuffer != null)
+        {
+            *(float*)((IntPtr)streamBuffer + 8) = *(float*)((IntPtr)message + 104);
+        }
+        if (changed)
+        {
+            ServiceAddressesReport(self);
+        }
+    }
+
+    /// <summary>
+    /// Disables the addresses not seen for 5 s.
+    /// </summary>
+    internal static unsafe void ServiceAddressesDisableStale(ServiceAddresses* self)
+    {
+        long now = DateTime.UtcNow.Ticks;
+        bool changed = false;
+        SyncedSectionEnter((SyncedSectionWin32*)((IntPtr)self + 48));
+        int head = *(int*)((IntPtr)self + 40);
+        for (int node = *(int*)head; node != head; node = *(int*)node)
+        {
+            IPPort* address = (IPPort*)(node + 8);
+            if (IPPortIsEnabled(address) && now - *(long*)((IntPtr)address + 32) > 5L * TimeSpan.TicksPerSecond)
+            {
+                *(sbyte*)((IntPtr)address + 60) = 0;
+                changed = true;
+            }
+        }
+        SyncedSectionLeave((SyncedSectionWin32*)((IntPtr)self + 48));
+        if (changed)
+        {
+            ServiceAddressesReport(self);
+        }
+    }
+
+    internal static unsafe void ServiceAddressesSend(ServiceAddresses* self, byte[] datagram)
+    {
+        SyncedSectionEnter((SyncedSectionWin32*)((IntPtr)self + 48));
+        int head = *(int*)((IntPtr)self + 40);
+        for (int node = *(int*)head; node != head; node = *(int*)node)
+        {
+            if (IPPortIsEnabled((IPPort*)(node + 8)))
+            {
+                // UDPSenderWinDotNet is the one UDPSender.
+                UdpSenderSend((UDPSenderWinDotNet*)*(int*)((IntPtr)self + 12), (IPPort*)(node + 8), datagram);
+            }
+        }
+        SyncedSectionLeave((SyncedSectionWin32*)((IntPtr)self + 48));
+    }
+
+    /// <summary>
+    /// Hands the enabled addresses' IPs, in key order, to the delegate's OnAddressesChanged.
+    /// </summary>
+    internal static unsafe void ServiceAddressesReport(ServiceAddresses* self)
+    {
+        SyncedSectionEnter((SyncedSectionWin32*)((IntPtr)self + 48));
+        int head = *(int*)((IntPtr)self + 40);
+        int count = 0;
+        for (int node = *(int*)head; node != head; node = *(int*)node)
+        {
+            count += IPPortIsEnabled((IPPort*)(node + 8)) ? 1 : 0;
+        }
+        std.hv* current = (std.hv*)@new(24U);
+        int first = (int)@new((uint)count * 28U);
+        *(int*)current = 0;
+        *(int*)((IntPtr)current + 12) = first;
+        *(int*)((IntPtr)current + 16) = first + count * 28;
+        *(int*)((IntPtr)current + 20) = first + count * 28;
+        int last = first;
+        for (int node = *(int*)head; node != head; node = *(int*)node)
+        {
+            if (IPPortIsEnabled((IPPort*)(node + 8)))
+            {
+                StringCtor((std.az*)last, cmb((std.az*)(node + 8)));
+                last += 28;
+            }
+        }
+        SyncedSectionLeave((SyncedSectionWin32*)((IntPtr)self + 48));
+        // ServiceDelegateImp is the one ServiceDelegate.
+        OnAddressesChanged((ServiceDelegateImp*)*(int*)((IntPtr)self + 4), current);
+        for (last = first; last != first + count * 28; last += 28)
+        {
+            StringDtor((std.az*)last);
+        }
+        delete((void*)first);
+        delete((void*)current);
+    }
+
+    internal static unsafe ServiceDelegateImp* aym()
+    {
+        ServiceDelegateImp* self = (ServiceDelegateImp*)@new(8U);
+        *(int*)((IntPtr)self + 4) = (int)((IntPtr)GCHandle.Alloc(downloadPanel)).ToPointer();
+        return self;
+    }
+
+    internal static unsafe void bcc(std.hv* currentAddresses)
+    {
+        List<String> addresses = new List<String>();
+        uint count = StringVectorSize((std.hs*)currentAddresses);
+        for (uint index = 0U; index < count; index++)
+        {
+            addresses.Add(cmb((std.az*)((int)(index * 28U) + *(int*)((IntPtr)currentAddresses + 12))));
+        }
+        Util.updateGridView(gridView, addresses, labelNoDevice, pictureBoxStreaming, pictureBoxNotStreaming);
+    }
+
+    internal static unsafe CheckVersion* CheckVersionCtor(CheckVersion* self, ServiceDelegate* serviceDelegate)
+    {
+        *(int*)((IntPtr)self + 4) = (int)serviceDelegate;
+        return self;
+    }
+
+    /// <summary>
+    /// On a background thread, fetches the VersionUrl setting's text (a version like 1.1.0) and
+    /// reports whether this program's version is the latest. A failed fetch counts as latest.
+    /// </summary>
+    internal static unsafe void CheckVersionStart(CheckVersion* self)
+    {
+        IntPtr serviceDelegate = new IntPtr(*(int*)((IntPtr)self + 4));
+        Thread thread = new Thread(() =>
+        {
+            String served = null;
+            try
+            {
+                served = new WebClient().DownloadString(ConfigurationManager.AppSettings["VersionUrl"]);
+            }
+            catch (WebException)
+            {
+            }
+            Version version;
+            bool isLatestVersion = served == null || !Version.TryParse(served.Trim(), out version) || version <= typeof(Module1).Assembly.GetName().Version;
+            OnVersionChecked((ServiceDelegateImp*)serviceDelegate, isLatestVersion);
+        });
+        thread.IsBackground = true;
+        thread.Start();
+    }
+
+    internal static unsafe StreamBuffer* StreamBufferCtor(StreamBuffer* self)
+    {
+        *(long*)self = 0L;
+        VolumeInterpolatorCtor((VolumeInterpolator*)((IntPtr)self + 8));
+        SyncedSectionCtor((SyncedSectionWin32*)((IntPtr)self + 20));
+        ByteRingCtor((boost.ir*)((IntPtr)self + 240600), 32768U, ByteAllocatorCtor((std.ik*)((IntPtr)self + 4)));
+        *(int*)((IntPtr)self + 240624) = 0;
+        return self;
+    }
+
+    /// <summary>
+    /// Closes the LAME encoder, if one is open, after adding what it still holds to the ring.
+    /// </summary>
+    internal static unsafe void azb(CPPWrapper* self)
+    {
+        StreamBuffer* streamBuffer = (StreamBuffer*)*(int*)((IntPtr)self + 20);
+        if (streamBuffer == null)
+        {
+            return;
+        }
+        SyncedSectionEnter((SyncedSectionWin32*)((IntPtr)streamBuffer + 20));
+        lame_global_struct* lame = (lame_global_struct*)*(long*)streamBuffer;
+        if (lame != null)
+        {
+            StreamBufferAddBytes(streamBuffer, lame_encode_flush_nogap(lame, (byte*)((IntPtr)streamBuffer + 4008), 236592));
+            lame_close(lame);
+            *(long*)streamBuffer = 0L;
+        }
+        SyncedSectionLeave((SyncedSectionWin32*)((IntPtr)streamBuffer + 20));
+    }
+
+    /// <summary>
+    /// Opens a LAME encoder of the given quality in the StreamBuffer at +20, made on first use.
+    /// </summary>
+    internal static unsafe void azc(CPPWrapper* self, lameEncoderQuality quality)
+    {
+        StreamBuffer* streamBuffer = (StreamBuffer*)*(int*)((IntPtr)self + 20);
+        if (streamBuffer == null)
+        {
+            streamBuffer = StreamBufferCtor((StreamBuffer*)@new(240628U));
+            *(int*)((IntPtr)self + 20) = (int)streamBuffer;
+        }
+        SyncedSectionEnter((SyncedSectionWin32*)((IntPtr)streamBuffer + 20));
+        lame_global_struct* lame = lame_init();
+        lame_set_quality(lame, (int)quality);
+        lame_init_params(lame);
+        *(long*)streamBuffer = (long)lame;
+        SyncedSectionLeave((SyncedSectionWin32*)((IntPtr)streamBuffer + 20));
+    }
+
+    /// <summary>
+    /// The start step: opens an encoder if none is open, starts the encoder thread once, and starts
+    /// the audio input.
+    /// </summary>
+    internal static unsafe void azj(CPPWrapper* self)
+    {
+        StreamBuffer* streamBuffer = (StreamBuffer*)*(int*)((IntPtr)self + 20);
+        if (streamBuffer == null || *(long*)streamBuffer == 0L)
+        {
+            azc(self, lameEncoderQuality.LAME_QUAL_BEST);
+        }
+        if (*(int*)((IntPtr)self + 24) == 0)
+        {
+            IntPtr wrapper = (IntPtr)self;
+            IndepSimpleRunner* runner = SimpleRunnerCtor((IndepSimpleRunner*)@new(4U), () => EncoderStep((CPPWrapper*)wrapper));
+            IndepSimpleThread* thread = CreateSimpleThread(GetConcurrency(), runner);
+            *(int*)((IntPtr)self + 24) = (int)thread;
+            SimpleThreadRun((SimpleThreadWinDotNet*)thread);
+        }
+        // CoreAudioWin is the one AudioIn.
+        CoreAudioStart((CoreAudioWin*)*(int*)((IntPtr)self + 16));
+    }
+
+    /// <summary>
+    /// The encoder thread's work: takes a filled buffer, scales it by the stepped volume, encodes
+    /// it into the ring, sends the ring's bytes to every enabled address and pops them, then
+    /// disables the addresses past their 5 s.
+    /// </summary>
+    internal static unsafe void EncoderStep(CPPWrapper* self)
+    {
+        SharedBuffer* buffer = SharedBuffersPop((SharedBuffers*)*(int*)((IntPtr)self + 8));
+        if (buffer == null)
+        {
+            return;
+        }
+        StreamBuffer* streamBuffer = (StreamBuffer*)*(int*)((IntPtr)self + 20);
+        SyncedSectionEnter((SyncedSectionWin32*)((IntPtr)streamBuffer + 20));
+        lame_global_struct* lame = (lame_global_struct*)*(long*)streamBuffer;
+        if (lame != null)
+        {
+            VolumeInterpolator* volume = (VolumeInterpolator*)((IntPtr)streamBuffer + 8);
+            VolumeInterpolatorStep(volume);
+            float gain = *(float*)((IntPtr)volume + 4);
+            uint count = ShortVectorSize((std.cd*)buffer);
+            short* samples = ShortVectorAt((std.cd*)buffer, 0U);
+            for (uint index = 0U; index < count; index++)
+            {
+                samples[index] = (short)(samples[index] * gain);
+            }
+            int frames = (int)count / 2;
+            StreamBufferAddBytes(streamBuffer, lame_encode_buffer(lame, samples, samples + frames, frames, (byte*)((IntPtr)streamBuffer + 4008), 236592));
+        }
+        boost.ir* ring = (boost.ir*)((IntPtr)streamBuffer + 240600);
+        byte[] datagram = new byte[*(int*)((IntPtr)ring + 16)];
+        for (int index = 0; index < datagram.Length; index++)
+        {
+            datagram[index] = *ByteRingAt(ring, (uint)index);
+        }
+        for (int index = 0; index < datagram.Length; index++)
+        {
+            ByteRingPopFront(ring);
+        }
+        SyncedSectionLeave((SyncedSectionWin32*)((IntPtr)streamBuffer + 20));
+        ServiceAddresses* addresses = (ServiceAddresses*)*(int*)((IntPtr)self + 12);
+        if (datagram.Length > 0)
+        {
+            ServiceAddressesSend(addresses, datagram);
+        }
+        ServiceAddressesDisableStale(addresses);
     }
 }

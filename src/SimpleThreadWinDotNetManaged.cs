@@ -1,3 +1,5 @@
+using System;
+using System.Runtime.InteropServices;
 using System.Threading;
 
 unsafe partial class SimpleThreadWinDotNetManaged
@@ -17,5 +19,19 @@ unsafe partial class SimpleThreadWinDotNetManaged
         // thread.
         _thread = new Thread(new ThreadStart(runThread));
         _thread.Start();
+    }
+    // Calls the runner's work, a delegate held by GCHandle in its first slot, until stop.
+    void runThread()
+    {
+        ThreadStart work = (ThreadStart)GCHandle.FromIntPtr(new IntPtr(*(int*)_indepSimpleRunner)).Target;
+        while (!_shutdown)
+        {
+            work();
+        }
+    }
+    public void stop()
+    {
+        _shutdown = true;
+        _thread.Join();
     }
 }

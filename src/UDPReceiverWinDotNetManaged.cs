@@ -16,6 +16,21 @@ unsafe partial class UDPReceiverWinDotNetManaged : IDisposable
     bool _isMulticast = false;
     IPAddress _ipAddress = null;
 
+    public UDPReceiverWinDotNetManaged(UDPReceiverCallback* udpReceiverCallback, int port, String multicastGroup)
+    {
+        _udpReceiverCallback = udpReceiverCallback;
+        _endpoint = new IPEndPoint(IPAddress.Any, port);
+        if (multicastGroup != null)
+        {
+            _isMulticast = true;
+            _ipAddress = IPAddress.Parse(multicastGroup);
+        }
+        _vDataBuffer = (std.NativeBuffer*)Module1.@new(24U);
+        *(int*)((IntPtr)_vDataBuffer + 12) = 0;
+        *(int*)((IntPtr)_vDataBuffer + 16) = 0;
+        *(int*)((IntPtr)_vDataBuffer + 20) = 0;
+    }
+
     ~UDPReceiverWinDotNetManaged()
     {
         // Dispose clears the pointer after freeing, so the finalizer frees the buffer only if
@@ -64,6 +79,33 @@ unsafe partial class UDPReceiverWinDotNetManaged : IDisposable
     void newSendCycleRequired()
     {
         _udpClient.BeginReceive(new AsyncCallback(receiveUdp), this);
+    }
+    void receiveUdp(IAsyncResult result)
+    {
+        // Holds the lock while the socket is read, so close cannot end it in between.
+        Monitor.Enter(this);
+        if (shutdownNeeded())
+        {
+            Monitor.Exit(this);
+            return;
+        }
+        IPEndPoint sender = null;
+        byte[] data = _udpClient.EndReceive(result, ref sender);
+        fixed (byte* bytes = data)
+        {
+            Module1.ByteVectorAssign((std.ij*)_vDataBuffer, bytes, (uint)data.Length);
+        }
+        Monitor.Exit(this);
+
+        // ServiceAddresses is the one UDPReceiverCallback.
+        Module1.ServiceAddressesReceived((ServiceAddresses*)_udpReceiverCallback, _vDataBuffer, sender.Address.ToString());
+
+        Monitor.Enter(this);
+        if (!shutdownNeeded())
+        {
+            newSendCycleRequired();
+        }
+        Monitor.Exit(this);
     }
     bool shutdownNeeded()
     {

@@ -8,8 +8,13 @@ using cliext;
 partial class UserData : IDisposable
 {
 
-	private readonly StringMap _dataMap;
+	private readonly cliext.impl.PairMap _dataMap;
 
+	public UserData() {
+		_dataMap = new cliext.impl.PairMap();
+		if (File.Exists(getFilePath()))
+			readKeys();
+	}
 
 	public void flush()
 	{
@@ -91,6 +96,15 @@ partial class UserData : IDisposable
 		}
 
 		sr.Close();
+	}
+
+	// Writes one key:value line a key, in key order.
+	private void writeKeys () {
+		StreamWriter sw = File.CreateText(getFilePath());
+		NodeIterator end = new NodeIterator(_dataMap._Myhead);
+		for (NodeIterator node = new NodeIterator(_dataMap._Myhead.next_node()); node.op_Inequality(ref end); node.next())
+			sw.WriteLine(node.get_cref().first + ":" + node.get_cref().second);
+		sw.Close();
 	}
 
 	 public void reserved () {

@@ -4,6 +4,9 @@ using System.Collections.Generic;
 
 class Util
 {
+    public delegate void ShowDownloadPanelDelegate(Panel panel);
+    public delegate void UpdateGridViewDelegate(ListBox gridView, List<String> currentAddresses, Label label, PictureBox pictureBoxStreaming, PictureBox pictureBoxNotStreaming);
+
     // ダウンロードパネル表示。メインGUIスレッド以外から実行された場合はinvokeする
     public static void showDownloadPanel(Panel panel)
     {

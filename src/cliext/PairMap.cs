@@ -7,7 +7,6 @@ namespace cliext
 {
 	namespace impl
 	{
-[System.Reflection.DefaultMember("Item")]
 internal class PairMap
 : MapBase 
 {
@@ -22,6 +21,22 @@ public PairMap()
 		}
 
 #endregion
+public string this[string _Key]
+		{	// get or set mapped value for _Key, inserting null for a missing key
+		get
+			{
+			GenericPair<ListNode, bool> _Ans = null;
+			insert_node(ref _Ans, new GenericPair<String, String>(_Key, null));
+			return (_Ans.first._Value.second);
+			}
+		set
+			{
+			GenericPair<ListNode, bool> _Ans = null;
+			insert_node(ref _Ans, new GenericPair<String, String>(_Key, null));
+			_Ans.first._Value.second = value;
+			}
+		}
+
 public static GenericPair<string, string> make_value(string _Key, string _Mapped)
 		{	// make a pair
 		

@@ -1,0 +1,34 @@
+using System.IO;
+using System.Windows.Forms;
+using Xunit;
+
+public class WindowTests
+{
+    [Fact]
+    public void TheWindowShowsTheSavedStateAndItsButtonStartsAndStopsTheService()
+    {
+        string file = Application.UserAppDataPath + "/app_data.ini";
+        File.WriteAllLines(file, new[] { "button:off", "ip:192.168.1.20", "panel:yes" });
+        Support.WriteTone();
+        MainForm window = new MainForm();
+        window.Show();
+        Assert.Equal("192.168.1.20", window.textBoxIP.Text);
+        Assert.False(window.settingsPanel.Visible);
+        Assert.Equal("Start", window.buttonStartStop.Text);
+        Assert.Equal(0, window.gridView.Items.Count);
+        Assert.True(window.labelNoDevice.Visible);
+        Assert.True(window.pictureBoxNotStreaming.Visible);
+        Assert.False(window.pictureBoxStreaming.Visible);
+        Assert.False(window.downloadPanel.Visible);
+
+        window.buttonStartStop.PerformClick();
+        Assert.True(Support.PortInUse(Support.ControlPort));
+        Assert.Equal("Stop", window.buttonStartStop.Text);
+        window.buttonSettings.PerformClick();
+        Assert.True(window.settingsPanel.Visible);
+        window.textBoxIP.Text = "10.1.1.1";
+        window.Close();
+        Assert.False(Support.PortInUse(Support.ControlPort));
+        Assert.Equal(new[] { "button:", "ip:10.1.1.1", "panel:", "quality:" }, File.ReadAllLines(file));
+    }
+}
