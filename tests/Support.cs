@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -94,6 +95,23 @@ unsafe class Support
         }
     }
 
+    // Answers the VersionUrl setting's first request with text, then sets served.
+    public static HttpListener ServeVersion(string text, ManualResetEvent served)
+    {
+        HttpListener server = new HttpListener();
+        server.Prefixes.Add("http://127.0.0.1:50581/");
+        server.Start();
+        server.BeginGetContext(result =>
+        {
+            HttpListenerContext context = server.EndGetContext(result);
+            byte[] body = Encoding.ASCII.GetBytes(text);
+            context.Response.OutputStream.Write(body, 0, body.Length);
+            context.Response.Close();
+            served.Set();
+        }, null);
+        return server;
+    }
+
     public static bool WaitUntil(Func<bool> condition, int milliseconds)
     {
         DateTime end = DateTime.UtcNow.AddMilliseconds(milliseconds);
@@ -103,6 +121,8 @@ unsafe class Support
             {
                 return false;
             }
+            // Lets the window's controls run what the service's threads invoke on them.
+            Application.DoEvents();
             Thread.Sleep(50);
         }
         return true;

@@ -1,38 +1,26 @@
-using System;
+using System.IO;
 using System.Net;
-using System.Text;
 using System.Threading;
+using System.Windows.Forms;
 using Xunit;
 
-// The version check against a version server on loopback (the VersionUrl setting).
-public unsafe class VersionTests
+// The window's version check against a version server on loopback (the VersionUrl setting).
+public class VersionTests
 {
-    // Serves text once at the VersionUrl setting; null serves nothing. Returns whether the panel shows.
+    // Serves text (null: no server) to a window's version check; whether its download panel shows.
     static bool PanelShowsFor(string text)
     {
-        Support support = new Support();
-        HttpListener server = new HttpListener();
-        server.Prefixes.Add("http://127.0.0.1:50581/");
-        if (text != null)
-        {
-            server.Start();
-        }
+        File.WriteAllLines(Application.UserAppDataPath + "/app_data.ini", new[] { "button:off" });
         ManualResetEvent served = new ManualResetEvent(text == null);
-        if (text != null)
-        {
-            server.BeginGetContext(result =>
-            {
-                HttpListenerContext context = server.EndGetContext(result);
-                byte[] body = Encoding.ASCII.GetBytes(text);
-                context.Response.OutputStream.Write(body, 0, body.Length);
-                context.Response.Close();
-                served.Set();
-            }, null);
-        }
-        Module1.CheckVersionStart(Module1.CheckVersionCtor((CheckVersion*)Module1.@new(8U), Module1.GetDelegate(support.wrapper)));
-        Assert.True(served.WaitOne(5000));
-        bool shows = Support.WaitUntil(() => support.panel.Visible, 1500);
-        server.Close();
+        HttpListener server = text == null ? null : Support.ServeVersion(text, served);
+        MainForm window = new MainForm();
+        window.Show();
+        Assert.True(Support.WaitUntil(() => served.WaitOne(0), 5000));
+        bool shows = Support.WaitUntil(() => window.downloadPanel.Visible, 1500);
+        // Shown by the window's own thread, where its handle belongs.
+        Assert.False(window.downloadPanel.InvokeRequired);
+        window.Close();
+        server?.Close();
         return shows;
     }
 

@@ -1,4 +1,6 @@
 using System.IO;
+using System.Net;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -10,8 +12,11 @@ public class WindowTests
         string file = Application.UserAppDataPath + "/app_data.ini";
         File.WriteAllLines(file, new[] { "button:off", "ip:192.168.1.20", "panel:yes" });
         Support.WriteTone();
+        ManualResetEvent served = new ManualResetEvent(false);
+        HttpListener server = Support.ServeVersion("1.0.0", served);
         MainForm window = new MainForm();
         window.Show();
+        Assert.True(Support.WaitUntil(() => served.WaitOne(0), 5000));
         Assert.Equal("192.168.1.20", window.textBoxIP.Text);
         Assert.False(window.settingsPanel.Visible);
         Assert.Equal("Start", window.buttonStartStop.Text);
@@ -30,5 +35,6 @@ public class WindowTests
         window.Close();
         Assert.False(Support.PortInUse(Support.ControlPort));
         Assert.Equal(new[] { "button:", "ip:10.1.1.1", "panel:", "quality:" }, File.ReadAllLines(file));
+        server.Close();
     }
 }
