@@ -4,7 +4,8 @@
 set -euo pipefail
 cd "$(dirname "$0")/.."
 exe=src/bin/Release/net48/AudioStreamer.exe
-if [ ! -f "$exe" ] || [ -n "$(find src stubs \( -name '*.cs' -o -name '*.config' -o -name '*.csproj' \) -newer "$exe" | head -n 1)" ]; then
+changed=$(find src stubs \( -name bin -o -name obj \) -prune -o \( -name '*.cs' -o -name '*.config' -o -name '*.csproj' \) -newer "$exe" -print 2>/dev/null | head -n 1)
+if [ ! -f "$exe" ] || [ -n "$changed" ]; then
   dotnet build src/AudioStreamer.csproj -c Release -nologo -v q
 fi
 python3 -m http.server 50580 --bind 127.0.0.1 --directory stubs/version >/dev/null 2>&1 &
