@@ -10,6 +10,6 @@ if [ ! -f "$exe" ] || [ -n "$changed" ]; then
 fi
 python3 -m http.server 50580 --bind 127.0.0.1 --directory stubs/version >/dev/null 2>&1 &
 server=$!
-trap 'kill $server 2>/dev/null' EXIT
+trap 'kill $server 2>/dev/null || true' EXIT
 # UserData's path holds a backslash.
 MONO_IOMAP=all mono "$exe"
