@@ -88,6 +88,9 @@ public unsafe class ServiceTests
                     crossings++;
                 }
             }
+            File.Delete(path);
+            File.Delete(path + ".mp3");
+            File.Delete(path + ".wav");
             Assert.InRange(crossings, 218, 222);
         }
     }
