@@ -2033,10 +2033,7 @@ internal partial class Module1
         byte[] datagram = new byte[*(int*)((IntPtr)ring + 16)];
         for (int index = 0; index < datagram.Length; index++)
         {
-            datagram[index] = *ByteRingAt(ring, (uint)index);
-        }
-        for (int index = 0; index < datagram.Length; index++)
-        {
+            datagram[index] = *ByteRingAt(ring, 0U);
             ByteRingPopFront(ring);
         }
         SyncedSectionLeave((SyncedSectionWin32*)((IntPtr)streamBuffer + 20));
