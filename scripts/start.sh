@@ -4,7 +4,7 @@
 set -euo pipefail
 cd "$(dirname "$0")/.."
 exe=src/bin/Release/net48/AudioStreamer.exe
-changed=$(find src stubs \( -name bin -o -name obj \) -prune -o \( -name '*.cs' -o -name '*.config' -o -name '*.csproj' \) -newer "$exe" -print 2>/dev/null | head -n 1)
+changed=$(find src stubs \( -name bin -o -name obj \) -prune -o \( -name '*.cs' -o -name '*.config' -o -name '*.csproj' \) -newer "$exe" -print 2>/dev/null | head -n 1 || true)
 if [ ! -f "$exe" ] || [ -n "$changed" ]; then
   dotnet build src/AudioStreamer.csproj -c Release -nologo -v q
 fi

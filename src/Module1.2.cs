@@ -1662,7 +1662,8 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Sends the bytes as one datagram to the address's IP and port. A failed send drops them.
+    /// Sends the bytes as one datagram to the address's IP and port. A failed send, or a port
+    /// outside 0..65535 that a control message named, drops them.
     /// </summary>
     internal static unsafe void UdpSenderSend(UDPSenderWinDotNet* self, IPPort* address, byte[] datagram)
     {
@@ -1671,6 +1672,9 @@ internal partial class Module1
             UdpClientHandleGet((hy*)((IntPtr)self + 4)).Send(datagram, datagram.Length, cmb((std.az*)address), IPPortGetPort(address));
         }
         catch (SocketException)
+        {
+        }
+        catch (ArgumentOutOfRangeException)
         {
         }
     }

@@ -1,3 +1,5 @@
+using System;
+using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Threading;
@@ -36,5 +38,22 @@ public class WindowTests
         Assert.False(Support.PortInUse(Support.ControlPort));
         Assert.Equal(new[] { "button:", "ip:10.1.1.1", "panel:", "quality:" }, File.ReadAllLines(file));
         server.Close();
+    }
+
+    [Fact]
+    public void TheStartBuildsTheProgramWhenThereIsNoneYet()
+    {
+        string root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        foreach (string folder in new[] { "scripts", "src", "stubs", "bin" })
+        {
+            Directory.CreateDirectory(Path.Combine(root, folder));
+        }
+        File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../scripts/start.sh"), Path.Combine(root, "scripts/start.sh"));
+        // A dotnet that notes its call and fails, so that the start ends there.
+        File.WriteAllText(Path.Combine(root, "bin/dotnet"), "#!/bin/sh\ntouch \"$0.called\"\nexit 1\n");
+        ProcessStartInfo start = new ProcessStartInfo("bash", "-c 'chmod +x bin/dotnet && PATH=\"$PWD/bin:$PATH\" bash scripts/start.sh'") { UseShellExecute = false, WorkingDirectory = root };
+        Process.Start(start).WaitForExit();
+        Assert.True(File.Exists(Path.Combine(root, "bin/dotnet.called")));
+        Directory.Delete(root, true);
     }
 }
