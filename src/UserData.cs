@@ -98,12 +98,14 @@ partial class UserData : IDisposable
 		sr.Close();
 	}
 
-	// Writes one key:value line a key, in key order.
+	// Writes one key:value line a key that holds a value, in key order. A key only looked up holds
+	// null and is left out, so that it reads back as unset rather than as "".
 	private void writeKeys () {
 		StreamWriter sw = File.CreateText(getFilePath());
 		NodeIterator end = new NodeIterator(_dataMap._Myhead);
 		for (NodeIterator node = new NodeIterator(_dataMap._Myhead.next_node()); node.op_Inequality(ref end); node.next())
-			sw.WriteLine(node.get_cref().first + ":" + node.get_cref().second);
+			if (node.get_cref().second != null)
+				sw.WriteLine(node.get_cref().first + ":" + node.get_cref().second);
 		sw.Close();
 	}
 

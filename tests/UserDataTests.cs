@@ -14,6 +14,13 @@ public class UserDataTests
     public void SettingsWrittenByOneRunAreReadByTheNext()
     {
         File.Delete(File_);
+        UserData fresh = new UserData();
+        Assert.True(fresh.isOff());
+        Assert.True(fresh.isPanelHidden());
+        fresh.flush();
+        Assert.True(new UserData().isOff());
+        Assert.True(new UserData().isPanelHidden());
+
         UserData first = new UserData();
         first.saveIP("192.168.0.7");
         first.hidePanel();

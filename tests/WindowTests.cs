@@ -36,7 +36,7 @@ public class WindowTests
         window.textBoxIP.Text = "10.1.1.1";
         window.Close();
         Assert.False(Support.PortInUse(Support.ControlPort));
-        Assert.Equal(new[] { "button:", "ip:10.1.1.1", "panel:", "quality:" }, File.ReadAllLines(file));
+        Assert.Equal(new[] { "button:", "ip:10.1.1.1", "panel:" }, File.ReadAllLines(file));
         server.Close();
     }
 
