@@ -62,13 +62,7 @@ public unsafe class ServiceTests
             device.Client.ReceiveTimeout = 3000;
             support.Start();
             // Another device names a port that no datagram can go to: the sender drops its datagrams.
-            byte[] message = new byte[108];
-            BitConverter.GetBytes(70000).CopyTo(message, 0);
-            BitConverter.GetBytes(1f).CopyTo(message, 104);
-            using (UdpClient other = new UdpClient(new IPEndPoint(IPAddress.Parse("127.0.0.2"), 0)))
-            {
-                other.Send(message, message.Length, "127.0.0.1", Support.ControlPort);
-            }
+            Support.SendControl(70000, 1f, from: "127.0.0.2");
             Support.SendControl(50618, 1f);
             MemoryStream mp3 = new MemoryStream();
             IPEndPoint from = null;

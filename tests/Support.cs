@@ -81,7 +81,7 @@ unsafe class Support
         Module1.SimpleThreadStop((SimpleThreadWinDotNet*)*(int*)(*(int*)((IntPtr)wrapper + 16) + 12));
     }
 
-    public static void SendControl(int audioPort, float volume, int length = 108)
+    public static void SendControl(int audioPort, float volume, int length = 108, string from = "127.0.0.1")
     {
         byte[] message = new byte[length];
         BitConverter.GetBytes(audioPort).CopyTo(message, 0);
@@ -89,7 +89,7 @@ unsafe class Support
         {
             BitConverter.GetBytes(volume).CopyTo(message, 104);
         }
-        using (UdpClient client = new UdpClient())
+        using (UdpClient client = new UdpClient(new IPEndPoint(IPAddress.Parse(from), 0)))
         {
             client.Send(message, message.Length, "127.0.0.1", ControlPort);
         }
