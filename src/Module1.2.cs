@@ -63,12 +63,12 @@ internal partial class Module1
 
     internal static unsafe sbyte* LogicErrorWhat(std.logic_error* self)
     {
-        return cmc((std.az*)((IntPtr)self + 12));
+        return cmc((std.CxxString*)((IntPtr)self + 12));
     }
 
     internal static unsafe sbyte* RuntimeErrorWhat(std.runtime_error* self)
     {
-        return cmc((std.az*)((IntPtr)self + 12));
+        return cmc((std.CxxString*)((IntPtr)self + 12));
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -89,7 +89,7 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void ContainerAuxDtorCu(std.cu* self)
+    internal static unsafe void ShortVectorAuxDtor(std.ShortVectorAux* self)
     {
         delete((void*)*(int*)self);
     }
@@ -100,12 +100,12 @@ internal partial class Module1
         return self;
     }
 
-    internal static unsafe uint ShortVectorSize(std.cd* self)
+    internal static unsafe uint ShortVectorSize(std.ShortVector* self)
     {
         return (uint)(*(int*)((IntPtr)self + 16) - *(int*)((IntPtr)self + 12) >> 1);
     }
 
-    internal static unsafe void ShortVectorTidy(std.cd* self)
+    internal static unsafe void ShortVectorTidy(std.ShortVector* self)
     {
         uint first = (uint)*(int*)((IntPtr)self + 12);
         if (first != 0U)
@@ -121,7 +121,7 @@ internal partial class Module1
     /// Creates the helper that points back to this container. If the allocation returns null, the
     /// container's aux pointer is left null instead of throwing.
     /// </summary>
-    internal static unsafe std.cu* ContainerAuxCtorCu(std.cu* self, std.cr* _Al)
+    internal static unsafe std.ShortVectorAux* ShortVectorAuxCtor(std.ShortVectorAux* self, std.ShortAllocator* _Al)
     {
         void* memory = @new(4U);
         std._Aux_cont* aux;
@@ -158,18 +158,18 @@ internal partial class Module1
     }
 
     [SpecialName]
-    internal static unsafe std.cr* ShortAllocatorCopy(std.cr* self, std.cr* other)
+    internal static unsafe std.ShortAllocator* ShortAllocatorCopy(std.ShortAllocator* self, std.ShortAllocator* other)
     {
         return self;
     }
 
     [SpecialName]
-    internal static unsafe std.cg* BufferPtrAllocatorCopy(std.cg* self, std.cg* other)
+    internal static unsafe std.BufferPtrAllocator* BufferPtrAllocatorCopy(std.BufferPtrAllocator* self, std.BufferPtrAllocator* other)
     {
         return self;
     }
 
-    internal static unsafe void AuxAllocatorDeallocate(std.dp* self, std._Aux_cont* _Ptr, uint __unnamed001)
+    internal static unsafe void AuxAllocatorDeallocate(std.AuxAllocator* self, std._Aux_cont* _Ptr, uint __unnamed001)
     {
         delete((void*)_Ptr);
     }
@@ -179,7 +179,7 @@ internal partial class Module1
     /// returns false without allocating.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool ShortVectorBuy(std.cd* self, uint _Capacity)
+    internal static unsafe bool ShortVectorBuy(std.ShortVector* self, uint _Capacity)
     {
         *(int*)((IntPtr)self + 12) = 0;
         *(int*)((IntPtr)self + 16) = 0;
@@ -194,18 +194,18 @@ internal partial class Module1
         {
             arh();
         }
-        short* ptr = ari((std.cr*)((IntPtr)self + 8), _Capacity);
+        short* ptr = ari((std.ShortAllocator*)((IntPtr)self + 8), _Capacity);
         *(int*)((IntPtr)self + 12) = (int)ptr;
         *(int*)((IntPtr)self + 16) = (int)ptr;
         *(int*)((IntPtr)self + 20) = (int)_Capacity * 2 + (int)ptr;
         return true;
     }
 
-    internal static unsafe void ShortVectorDestroyRange(std.cd* self, short* _First, short* _Last)
+    internal static unsafe void ShortVectorDestroyRange(std.ShortVector* self, short* _First, short* _Last)
     {
     }
 
-    internal static unsafe std.df* ContainerAuxCtorDf(std.df* self, std.cr* _Al)
+    internal static unsafe std.df* ContainerAuxCtorDf(std.df* self, std.ShortAllocator* _Al)
     {
         void* memory = @new(4U);
         std._Aux_cont* aux;
@@ -234,17 +234,17 @@ internal partial class Module1
         return self;
     }
 
-    internal static unsafe void ShortAllocatorDeallocate(std.cr* self, short* _Ptr, uint __unnamed001)
+    internal static unsafe void ShortAllocatorDeallocate(std.ShortAllocator* self, short* _Ptr, uint __unnamed001)
     {
         delete((void*)_Ptr);
     }
 
-    internal static unsafe uint ShortVectorMaxSize(std.cd* self)
+    internal static unsafe uint ShortVectorMaxSize(std.ShortVector* self)
     {
         return 2147483647U;
     }
 
-    internal static unsafe std.aq* ShortVectorBegin(std.cd* self, std.aq* result)
+    internal static unsafe std.ShortVectorIterator* ShortVectorBegin(std.ShortVector* self, std.ShortVectorIterator* result)
     {
         short* ptr = (short*)*(int*)((IntPtr)self + 12);
         *(int*)result = 0;
@@ -257,7 +257,7 @@ internal partial class Module1
         return result;
     }
 
-    internal static unsafe std.aq* ShortVectorEnd(std.cd* self, std.aq* result)
+    internal static unsafe std.ShortVectorIterator* ShortVectorEnd(std.ShortVector* self, std.ShortVectorIterator* result)
     {
         short* ptr = (short*)*(int*)((IntPtr)self + 16);
         *(int*)result = 0;
@@ -270,12 +270,12 @@ internal partial class Module1
         return result;
     }
 
-    internal static unsafe uint ShortAllocatorMaxSize(std.cr* self)
+    internal static unsafe uint ShortAllocatorMaxSize(std.ShortAllocator* self)
     {
         return 2147483647U;
     }
 
-    internal static unsafe std.aq* ShortVectorIteratorCtor(std.aq* self, short* _Ptr, std._Container_base_aux* _Pvector)
+    internal static unsafe std.ShortVectorIterator* ShortVectorIteratorCtor(std.ShortVectorIterator* self, short* _Ptr, std._Container_base_aux* _Pvector)
     {
         *(int*)self = 0;
         // Checks that the pointer lies within [begin, end] of its vector; one past the last
@@ -301,11 +301,11 @@ internal partial class Module1
         return self;
     }
 
-    internal static unsafe void ShortDestroyRange(short* _First, short* _Last, std.cr* _Al)
+    internal static unsafe void ShortDestroyRange(short* _First, short* _Last, std.ShortAllocator* _Al)
     {
     }
 
-    internal static unsafe std.dp* AuxAllocatorFromShortAllocator(std.dp* self, std.cr* other)
+    internal static unsafe std.AuxAllocator* AuxAllocatorFromShortAllocator(std.AuxAllocator* self, std.ShortAllocator* other)
     {
         return self;
     }
@@ -316,16 +316,16 @@ internal partial class Module1
         return result;
     }
 
-    internal static unsafe void ShortDestroyRange(short* _First, short* _Last, std.cr* _Al, std._Scalar_ptr_iterator_tag __unnamed003)
+    internal static unsafe void ShortDestroyRange(short* _First, short* _Last, std.ShortAllocator* _Al, std._Scalar_ptr_iterator_tag __unnamed003)
     {
     }
 
-    internal static unsafe short* ShortIteratorCheckedBase(std.aq* _It)
+    internal static unsafe short* ShortIteratorCheckedBase(std.ShortVectorIterator* _It)
     {
         return (short*)*(int*)((IntPtr)_It + 4);
     }
 
-    internal static unsafe std._Scalar_ptr_iterator_tag IteratorPointerCategory(std.aq* iterator, short** pointer)
+    internal static unsafe std._Scalar_ptr_iterator_tag IteratorPointerCategory(std.ShortVectorIterator* iterator, short** pointer)
     {
         std._Scalar_ptr_iterator_tag result = default(std._Scalar_ptr_iterator_tag);
         return result;
@@ -335,7 +335,7 @@ internal partial class Module1
     /// Uses memmove_s, so overlapping source and destination ranges copy correctly. An empty range
     /// copies nothing but still returns _Dest as the new end.
     /// </summary>
-    internal static unsafe short* ShortCopyRange(short* _First, short* _Last, short* _Dest, std.cr* __unnamed003, std._Scalar_ptr_iterator_tag __unnamed004, std._Range_checked_iterator_tag __unnamed005)
+    internal static unsafe short* ShortCopyRange(short* _First, short* _Last, short* _Dest, std.ShortAllocator* __unnamed003, std._Scalar_ptr_iterator_tag __unnamed004, std._Range_checked_iterator_tag __unnamed005)
     {
         uint count = (uint)(_Last - _First);
         int byteCount = (int)count * 2;
@@ -347,12 +347,12 @@ internal partial class Module1
         return end;
     }
 
-    internal static unsafe short* ShortIteratorCheckedBaseTagged(std.aq* _It, std._Different_checked_iterator_base_type_tag __unnamed001)
+    internal static unsafe short* ShortIteratorCheckedBaseTagged(std.ShortVectorIterator* _It, std._Different_checked_iterator_base_type_tag __unnamed001)
     {
         return (short*)*(int*)((IntPtr)_It + 4);
     }
 
-    internal static unsafe short* ShortIteratorBase(std.aq* self)
+    internal static unsafe short* ShortIteratorBase(std.ShortVectorIterator* self)
     {
         return (short*)*(int*)((IntPtr)self + 4);
     }
@@ -514,7 +514,7 @@ internal partial class Module1
     {
     }
 
-    internal static unsafe void TcpSessionConnect(TCPSessionWinDotNet* self, std.az* ip, ushort port)
+    internal static unsafe void TcpSessionConnect(TCPSessionWinDotNet* self, std.CxxString* ip, ushort port)
     {
         cmb(ip);
     }
@@ -614,7 +614,7 @@ internal partial class Module1
         int index = 0;
         if (0 < bytesToAdd)
         {
-            boost.ir* ring = (boost.ir*)((IntPtr)self + 240600);
+            boost.ByteRing* ring = (boost.ByteRing*)((IntPtr)self + 240600);
             byte* source = (byte*)((IntPtr)self + 4008);
             do
             {
@@ -626,7 +626,7 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void OnAddressesChanged(ServiceDelegateImp* self, std.hv* currentAddresses)
+    internal static unsafe void OnAddressesChanged(ServiceDelegateImp* self, std.AddressVector* currentAddresses)
     {
         bcc(currentAddresses);
     }
@@ -854,13 +854,13 @@ internal partial class Module1
         return (ServiceDelegate*)*(int*)self;
     }
 
-    internal static unsafe boost.exception_detail.ca* ErrorInfoHolderCtor(boost.exception_detail.ca* self)
+    internal static unsafe boost.exception_detail.refcount_ptr* ErrorInfoHolderCtor(boost.exception_detail.refcount_ptr* self)
     {
         *(int*)self = 0;
         return self;
     }
 
-    internal static unsafe boost.exception_detail.error_info_container* ErrorInfoHolderGet(boost.exception_detail.ca* self)
+    internal static unsafe boost.exception_detail.error_info_container* ErrorInfoHolderGet(boost.exception_detail.refcount_ptr* self)
     {
         return (boost.exception_detail.error_info_container*)*(int*)self;
     }
@@ -870,14 +870,14 @@ internal partial class Module1
     /// allocation. The destructor frees it and zeroes the slot, which must happen exactly once.
     /// </summary>
     [DebuggerStepThrough]
-    internal static unsafe cb* ThreadHandleCtor(cb* self)
+    internal static unsafe ThreadHandle* ThreadHandleCtor(ThreadHandle* self)
     {
         *(int*)self = (int)((IntPtr)GCHandle.Alloc(null)).ToPointer();
         return self;
     }
 
     [DebuggerStepThrough]
-    internal static unsafe void ThreadHandleDtor(cb* self)
+    internal static unsafe void ThreadHandleDtor(ThreadHandle* self)
     {
         ((GCHandle)new IntPtr(*(int*)self)).Free();
         *(int*)self = 0;
@@ -887,7 +887,7 @@ internal partial class Module1
     /// Swaps the target inside the existing handle instead of allocating a new one.
     /// </summary>
     [DebuggerStepThrough]
-    internal static unsafe cb* ThreadHandleAssign(cb* self, SimpleThreadWinDotNetManaged t)
+    internal static unsafe ThreadHandle* ThreadHandleAssign(ThreadHandle* self, SimpleThreadWinDotNetManaged t)
     {
         GCHandle gchandle = (GCHandle)new IntPtr(*(int*)self);
         gchandle.Target = t;
@@ -898,16 +898,16 @@ internal partial class Module1
     /// Each element is 24 bytes, so the size is the byte span divided by 24. A position at or past
     /// the size triggers the invalid-parameter handler.
     /// </summary>
-    internal static unsafe std.cd* ShortVectorListAt(std.cc* self, uint _Pos)
+    internal static unsafe std.ShortVector* ShortVectorListAt(std.ShortVectorList* self, uint _Pos)
     {
         if (_Pos >= (uint)((*(int*)((IntPtr)self + 16) - *(int*)((IntPtr)self + 12)) / 24))
         {
             _invalid_parameter_noinfo();
         }
-        return (std.cd*)((int)(_Pos * 24U) + *(int*)((IntPtr)self + 12));
+        return (std.ShortVector*)((int)(_Pos * 24U) + *(int*)((IntPtr)self + 12));
     }
 
-    internal static unsafe short* ShortVectorAt(std.cd* self, uint _Pos)
+    internal static unsafe short* ShortVectorAt(std.ShortVector* self, uint _Pos)
     {
         if (_Pos >= (uint)(*(int*)((IntPtr)self + 16) - *(int*)((IntPtr)self + 12) >> 1))
         {
@@ -916,7 +916,7 @@ internal partial class Module1
         return (short*)((int)(_Pos * 2U) + *(int*)((IntPtr)self + 12));
     }
 
-    internal static unsafe std.cf* BufferPtrVectorBegin(std.ce* self, std.cf* result)
+    internal static unsafe std.BufferPtrVectorIterator* BufferPtrVectorBegin(std.BufferPtrVector* self, std.BufferPtrVectorIterator* result)
     {
         SharedBuffer** ptr = (SharedBuffer**)*(int*)((IntPtr)self + 12);
         *(int*)result = 0;
@@ -929,12 +929,12 @@ internal partial class Module1
         return result;
     }
 
-    internal static unsafe uint BufferPtrVectorSize(std.ce* self)
+    internal static unsafe uint BufferPtrVectorSize(std.BufferPtrVector* self)
     {
         return (uint)(*(int*)((IntPtr)self + 16) - *(int*)((IntPtr)self + 12) >> 2);
     }
 
-    internal static unsafe SharedBuffer** BufferPtrVectorAt(std.ce* self, uint _Pos)
+    internal static unsafe SharedBuffer** BufferPtrVectorAt(std.BufferPtrVector* self, uint _Pos)
     {
         if (_Pos >= (uint)(*(int*)((IntPtr)self + 16) - *(int*)((IntPtr)self + 12) >> 2))
         {
@@ -943,7 +943,7 @@ internal partial class Module1
         return (SharedBuffer**)((int)(_Pos * 4U) + *(int*)((IntPtr)self + 12));
     }
 
-    internal static unsafe std.cg* BufferPtrAllocatorCtor(std.cg* self)
+    internal static unsafe std.BufferPtrAllocator* BufferPtrAllocatorCtor(std.BufferPtrAllocator* self)
     {
         return self;
     }
@@ -952,7 +952,7 @@ internal partial class Module1
     /// Same index mapping as the byte ring, but the slots are 4-byte SharedBuffer pointers, so the
     /// distances in bytes are shifted right by 2 to count slots.
     /// </summary>
-    internal static unsafe SharedBuffer** BufferRingAt(boost.cj* self, uint index)
+    internal static unsafe SharedBuffer** BufferRingAt(boost.BufferRing* self, uint index)
     {
         SharedBuffer** first = (SharedBuffer**)*(int*)((IntPtr)self + 8);
         int end = *(int*)((IntPtr)self + 4);
@@ -974,7 +974,7 @@ internal partial class Module1
     /// Storage is allocated at full capacity and holds no elements yet. The front at +8 and the
     /// back at +12 both start at the beginning of storage, and the count at +16 starts at zero.
     /// </summary>
-    internal static unsafe boost.cj* BufferRingCtor(boost.cj* self, uint buffer_capacity, std.cg* alloc)
+    internal static unsafe boost.BufferRing* BufferRingCtor(boost.BufferRing* self, uint buffer_capacity, std.BufferPtrAllocator* alloc)
     {
         *(int*)((IntPtr)self + 16) = 0;
         SharedBuffer** buffer = bkc(self, buffer_capacity);
@@ -985,7 +985,7 @@ internal partial class Module1
         return self;
     }
 
-    internal static unsafe void BufferRingDtor(boost.cj* self)
+    internal static unsafe void BufferRingDtor(boost.BufferRing* self)
     {
         bet(self);
     }
@@ -995,7 +995,7 @@ internal partial class Module1
     /// end. It does not check for an empty ring, so the caller must make sure the count at +16 is
     /// above zero, or the count goes negative.
     /// </summary>
-    internal static unsafe void BufferRingPopFront(boost.cj* self)
+    internal static unsafe void BufferRingPopFront(boost.BufferRing* self)
     {
         *(int*)((IntPtr)self + 8) = *(int*)((IntPtr)self + 8) + 4;
         if (*(int*)((IntPtr)self + 8) == *(int*)((IntPtr)self + 4))
@@ -1005,14 +1005,14 @@ internal partial class Module1
         *(int*)((IntPtr)self + 16) = *(int*)((IntPtr)self + 16) + -1;
     }
 
-    internal static unsafe std.gk.gm* MapEnd(std.gk* self, std.gk.gm* result)
+    internal static unsafe std.Map.Iterator* MapEnd(std.Map* self, std.Map.Iterator* result)
     {
         *(int*)((IntPtr)result + 4) = *(int*)((IntPtr)self + 20);
         *(int*)result = *(int*)self;
         return result;
     }
 
-    internal static unsafe std.gk.gm* MapIteratorCtor(std.gk.gm* self)
+    internal static unsafe std.Map.Iterator* MapIteratorCtor(std.Map.Iterator* self)
     {
         *(int*)self = 0;
         *(int*)((IntPtr)self + 4) = 0;
@@ -1024,7 +1024,7 @@ internal partial class Module1
     /// invalid-parameter handler before the node pointers at +4 are compared.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool MapIteratorNotEqual(std.gk.gl* self, std.gk.gl* _Right)
+    internal static unsafe bool MapIteratorNotEqual(std.Map.ConstIterator* self, std.Map.ConstIterator* _Right)
     {
         uint container = (uint)*(int*)self;
         int hasContainer;
@@ -1044,21 +1044,21 @@ internal partial class Module1
     }
 
     [DebuggerStepThrough]
-    internal static unsafe hx* TcpClientHandleCtor(hx* self)
+    internal static unsafe TcpClientHandle* TcpClientHandleCtor(TcpClientHandle* self)
     {
         *(int*)self = (int)((IntPtr)GCHandle.Alloc(null)).ToPointer();
         return self;
     }
 
     [DebuggerStepThrough]
-    internal static unsafe void TcpClientHandleDtor(hx* self)
+    internal static unsafe void TcpClientHandleDtor(TcpClientHandle* self)
     {
         ((GCHandle)new IntPtr(*(int*)self)).Free();
         *(int*)self = 0;
     }
 
     [DebuggerStepThrough]
-    internal static unsafe hx* TcpClientHandleAssign(hx* self, TcpClient t)
+    internal static unsafe TcpClientHandle* TcpClientHandleAssign(TcpClientHandle* self, TcpClient t)
     {
         GCHandle gchandle = (GCHandle)new IntPtr(*(int*)self);
         gchandle.Target = t;
@@ -1066,35 +1066,35 @@ internal partial class Module1
     }
 
     [DebuggerStepThrough]
-    internal static unsafe hy* UdpClientHandleCtor(hy* self)
+    internal static unsafe UdpClientHandle* UdpClientHandleCtor(UdpClientHandle* self)
     {
         *(int*)self = (int)((IntPtr)GCHandle.Alloc(null)).ToPointer();
         return self;
     }
 
     [DebuggerStepThrough]
-    internal static unsafe void UdpClientHandleDtor(hy* self)
+    internal static unsafe void UdpClientHandleDtor(UdpClientHandle* self)
     {
         ((GCHandle)new IntPtr(*(int*)self)).Free();
         *(int*)self = 0;
     }
 
     [DebuggerStepThrough]
-    internal static unsafe hy* UdpClientHandleAssign(hy* self, UdpClient t)
+    internal static unsafe UdpClientHandle* UdpClientHandleAssign(UdpClientHandle* self, UdpClient t)
     {
         GCHandle gchandle = (GCHandle)new IntPtr(*(int*)self);
         gchandle.Target = t;
         return self;
     }
 
-    internal static unsafe UdpClient UdpClientHandleGet(hy* self)
+    internal static unsafe UdpClient UdpClientHandleGet(UdpClientHandle* self)
     {
         return (UdpClient)((GCHandle)new IntPtr(*(int*)self)).Target;
     }
 
-    internal static unsafe std.ii* StringVectorBegin(std.hs* self, std.ii* result)
+    internal static unsafe std.StringVectorIterator* StringVectorBegin(std.StringVector* self, std.StringVectorIterator* result)
     {
-        std.az* ptr = (std.az*)*(int*)((IntPtr)self + 12);
+        std.CxxString* ptr = (std.CxxString*)*(int*)((IntPtr)self + 12);
         *(int*)result = 0;
         if ((uint)ptr > (uint)*(int*)((IntPtr)self + 16))
         {
@@ -1105,9 +1105,9 @@ internal partial class Module1
         return result;
     }
 
-    internal static unsafe std.ii* StringVectorEnd(std.hs* self, std.ii* result)
+    internal static unsafe std.StringVectorIterator* StringVectorEnd(std.StringVector* self, std.StringVectorIterator* result)
     {
-        std.az* ptr = (std.az*)*(int*)((IntPtr)self + 16);
+        std.CxxString* ptr = (std.CxxString*)*(int*)((IntPtr)self + 16);
         *(int*)result = 0;
         if ((uint)*(int*)((IntPtr)self + 12) > (uint)ptr)
         {
@@ -1118,25 +1118,25 @@ internal partial class Module1
         return result;
     }
 
-    internal static unsafe uint StringVectorSize(std.hs* self)
+    internal static unsafe uint StringVectorSize(std.StringVector* self)
     {
         // Each string element takes 28 bytes in this vector, so the byte span is divided by 28.
         return (uint)((*(int*)((IntPtr)self + 16) - *(int*)((IntPtr)self + 12)) / 28);
     }
 
-    internal static unsafe std.hd.hf* SetEnd(std.hd* self, std.hd.hf* result)
+    internal static unsafe std.Set.Iterator* SetEnd(std.Set* self, std.Set.Iterator* result)
     {
         *(int*)((IntPtr)result + 4) = *(int*)((IntPtr)self + 20);
         *(int*)result = *(int*)self;
         return result;
     }
 
-    internal static unsafe uint SetSize(std.hd* self)
+    internal static unsafe uint SetSize(std.Set* self)
     {
         return (uint)(*(int*)((IntPtr)self + 24));
     }
 
-    internal static unsafe std.hd.hf* SetIteratorCtor(std.hd.hf* self)
+    internal static unsafe std.Set.Iterator* SetIteratorCtor(std.Set.Iterator* self)
     {
         *(int*)self = 0;
         *(int*)((IntPtr)self + 4) = 0;
@@ -1144,7 +1144,7 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool SetIteratorNotEqual(std.hd.he* self, std.hd.he* _Right)
+    internal static unsafe bool SetIteratorNotEqual(std.Set.ConstIterator* self, std.Set.ConstIterator* _Right)
     {
         uint container = (uint)*(int*)self;
         int hasContainer;
@@ -1163,12 +1163,12 @@ internal partial class Module1
         return *(int*)((IntPtr)self + 4) != *(int*)((IntPtr)_Right + 4);
     }
 
-    internal static unsafe uint AddressMapSize(std.hm* self)
+    internal static unsafe uint AddressMapSize(std.AddressMap* self)
     {
         return (uint)(*(int*)((IntPtr)self + 24));
     }
 
-    internal static unsafe uint ByteVectorSize(std.ij* self)
+    internal static unsafe uint ByteVectorSize(std.ByteVector* self)
     {
         return (uint)(*(int*)((IntPtr)self + 16) - *(int*)((IntPtr)self + 12));
     }
@@ -1177,7 +1177,7 @@ internal partial class Module1
     /// The element size is one byte, so the byte span is both the size and the limit for the
     /// position check.
     /// </summary>
-    internal static unsafe byte* ByteVectorAt(std.ij* self, uint _Pos)
+    internal static unsafe byte* ByteVectorAt(std.ByteVector* self, uint _Pos)
     {
         if (_Pos >= (uint)(*(int*)((IntPtr)self + 16) - *(int*)((IntPtr)self + 12)))
         {
@@ -1186,17 +1186,17 @@ internal partial class Module1
         return (byte*)(*(int*)((IntPtr)self + 12) + (int)_Pos);
     }
 
-    internal static unsafe std.ik* ByteAllocatorCtor(std.ik* self)
+    internal static unsafe std.ByteAllocator* ByteAllocatorCtor(std.ByteAllocator* self)
     {
         return self;
     }
 
-    internal static unsafe uint QueueSize(std.hg* self)
+    internal static unsafe uint QueueSize(std.Queue* self)
     {
         return (uint)(*(int*)((IntPtr)self + 28));
     }
 
-    internal static unsafe std.iq* UShortPairCtor(std.iq* self, ushort* _Val1, ushort* _Val2)
+    internal static unsafe std.UShortPair* UShortPairCtor(std.UShortPair* self, ushort* _Val1, ushort* _Val2)
     {
         *(ushort*)self = *_Val1;
         *(ushort*)((IntPtr)self + 2) = *_Val2;
@@ -1208,7 +1208,7 @@ internal partial class Module1
     /// end of storage and +0 its start. With capacity 8 and the front at offset 6, index 1 maps to
     /// offset 7 and index 3 wraps past the end to offset 1.
     /// </summary>
-    internal static unsafe byte* ByteRingAt(boost.ir* self, uint index)
+    internal static unsafe byte* ByteRingAt(boost.ByteRing* self, uint index)
     {
         byte* first = (byte*)*(int*)((IntPtr)self + 8);
         int end = *(int*)((IntPtr)self + 4);
@@ -1229,7 +1229,7 @@ internal partial class Module1
     /// <summary>
     /// Capacity is counted in bytes, so the end of storage is buffer + capacity with no scaling.
     /// </summary>
-    internal static unsafe boost.ir* ByteRingCtor(boost.ir* self, uint buffer_capacity, std.ik* alloc)
+    internal static unsafe boost.ByteRing* ByteRingCtor(boost.ByteRing* self, uint buffer_capacity, std.ByteAllocator* alloc)
     {
         *(int*)((IntPtr)self + 16) = 0;
         byte* buffer = bnh(self, buffer_capacity);
@@ -1245,7 +1245,7 @@ internal partial class Module1
     /// Each byte is a trivial type, so nothing is destroyed element by element; only the block is
     /// released.
     /// </summary>
-    internal static unsafe void ByteRingDtor(boost.ir* self)
+    internal static unsafe void ByteRingDtor(boost.ByteRing* self)
     {
         uint size = (uint)*(int*)((IntPtr)self + 16);
         byte* first = (byte*)*(int*)((IntPtr)self + 8);
@@ -1271,7 +1271,7 @@ internal partial class Module1
     /// The byte ring's pop works like the pointer ring's, but the step is one byte. The caller must
     /// make sure the ring is not empty.
     /// </summary>
-    internal static unsafe void ByteRingPopFront(boost.ir* self)
+    internal static unsafe void ByteRingPopFront(boost.ByteRing* self)
     {
         *(int*)((IntPtr)self + 8) = *(int*)((IntPtr)self + 8) + 1;
         if (*(int*)((IntPtr)self + 8) == *(int*)((IntPtr)self + 4))
@@ -1282,27 +1282,27 @@ internal partial class Module1
     }
 
     [DebuggerStepThrough]
-    internal static unsafe it* ManagedHandleCtor(it* self)
+    internal static unsafe ReceiverHandle* ManagedHandleCtor(ReceiverHandle* self)
     {
         *(int*)self = (int)((IntPtr)GCHandle.Alloc(null)).ToPointer();
         return self;
     }
 
     [DebuggerStepThrough]
-    internal static unsafe it* ManagedHandleAssign(it* self, UDPReceiverWinDotNetManaged t)
+    internal static unsafe ReceiverHandle* ManagedHandleAssign(ReceiverHandle* self, UDPReceiverWinDotNetManaged t)
     {
         GCHandle gchandle = (GCHandle)new IntPtr(*(int*)self);
         gchandle.Target = t;
         return self;
     }
 
-    internal static unsafe UDPReceiverWinDotNetManaged ManagedHandleGet(it* self)
+    internal static unsafe UDPReceiverWinDotNetManaged ManagedHandleGet(ReceiverHandle* self)
     {
         return (UDPReceiverWinDotNetManaged)((GCHandle)new IntPtr(*(int*)self)).Target;
     }
 
     [DebuggerStepThrough]
-    internal static unsafe void ManagedHandleDtor(it* self)
+    internal static unsafe void ManagedHandleDtor(ReceiverHandle* self)
     {
         ((GCHandle)new IntPtr(*(int*)self)).Free();
         *(int*)self = 0;
@@ -1312,7 +1312,7 @@ internal partial class Module1
     /// c_str: the text lies in place at +4 while the capacity at +24 is below 16, else at the
     /// pointer stored there.
     /// </summary>
-    internal static unsafe sbyte* cmc(std.az* self)
+    internal static unsafe sbyte* cmc(std.CxxString* self)
     {
         if ((uint)*(int*)((IntPtr)self + 24) < 16U)
         {
@@ -1321,7 +1321,7 @@ internal partial class Module1
         return (sbyte*)*(int*)((IntPtr)self + 4);
     }
 
-    internal static unsafe String cmb(std.az* self)
+    internal static unsafe String cmb(std.CxxString* self)
     {
         return new String(cmc(self), 0, *(int*)((IntPtr)self + 20));
     }
@@ -1329,7 +1329,7 @@ internal partial class Module1
     /// <summary>
     /// Constructs the string from text's characters (ASCII); 16 or more go to allocated storage.
     /// </summary>
-    internal static unsafe std.az* StringCtor(std.az* self, String text)
+    internal static unsafe std.CxxString* StringCtor(std.CxxString* self, String text)
     {
         int length = text.Length;
         sbyte* chars = (sbyte*)((IntPtr)self + 4);
@@ -1351,7 +1351,7 @@ internal partial class Module1
         return self;
     }
 
-    internal static unsafe void StringDtor(std.az* self)
+    internal static unsafe void StringDtor(std.CxxString* self)
     {
         if ((uint)*(int*)((IntPtr)self + 24) >= 16U)
         {
@@ -1366,7 +1366,7 @@ internal partial class Module1
         throw new InvalidOperationException("vector<T> too long");
     }
 
-    internal static unsafe short* ari(std.cr* self, uint _Count)
+    internal static unsafe short* ari(std.ShortAllocator* self, uint _Count)
     {
         return (short*)@new(_Count * 2U);
     }
@@ -1380,7 +1380,7 @@ internal partial class Module1
     /// Makes the vector<unsigned char> hold a copy of count bytes, reallocating when its capacity
     /// is smaller.
     /// </summary>
-    internal static unsafe void ByteVectorAssign(std.ij* self, byte* data, uint count)
+    internal static unsafe void ByteVectorAssign(std.ByteVector* self, byte* data, uint count)
     {
         if ((uint)(*(int*)((IntPtr)self + 20) - *(int*)((IntPtr)self + 12)) < count)
         {
@@ -1393,17 +1393,17 @@ internal partial class Module1
         *(int*)((IntPtr)self + 16) = *(int*)((IntPtr)self + 12) + (int)count;
     }
 
-    internal static unsafe byte* bnh(boost.ir* self, uint _Count)
+    internal static unsafe byte* bnh(boost.ByteRing* self, uint _Count)
     {
         return _Count == 0U ? null : (byte*)@new(_Count);
     }
 
-    internal static unsafe SharedBuffer** bkc(boost.cj* self, uint _Count)
+    internal static unsafe SharedBuffer** bkc(boost.BufferRing* self, uint _Count)
     {
         return _Count == 0U ? null : (SharedBuffer**)@new(_Count * 4U);
     }
 
-    internal static unsafe void bet(boost.cj* self)
+    internal static unsafe void bet(boost.BufferRing* self)
     {
         void* buffer = (void*)*(int*)self;
         if (buffer != null)
@@ -1417,7 +1417,7 @@ internal partial class Module1
     /// storage. When the ring is full the back is the front, so the oldest byte is overwritten and
     /// the front moves on with the back.
     /// </summary>
-    internal static unsafe void bda(boost.ir* self, byte item)
+    internal static unsafe void bda(boost.ByteRing* self, byte item)
     {
         int capacity = *(int*)((IntPtr)self + 4) - *(int*)self;
         if (capacity == 0)
@@ -1445,7 +1445,7 @@ internal partial class Module1
     /// <summary>
     /// The pointer ring's push_back, as bda with 4-byte slots.
     /// </summary>
-    internal static unsafe void BufferRingPushBack(boost.cj* self, SharedBuffer* item)
+    internal static unsafe void BufferRingPushBack(boost.BufferRing* self, SharedBuffer* item)
     {
         int capacity = *(int*)((IntPtr)self + 4) - *(int*)self >> 2;
         if (capacity == 0)
@@ -1494,8 +1494,8 @@ internal partial class Module1
 
     internal static unsafe SimpleThreadWinDotNet* att(SimpleThreadWinDotNet* self, IndepSimpleRunner* indepSimpleRunner)
     {
-        ThreadHandleCtor((cb*)((IntPtr)self + 4));
-        ThreadHandleAssign((cb*)((IntPtr)self + 4), new SimpleThreadWinDotNetManaged(indepSimpleRunner));
+        ThreadHandleCtor((ThreadHandle*)((IntPtr)self + 4));
+        ThreadHandleAssign((ThreadHandle*)((IntPtr)self + 4), new SimpleThreadWinDotNetManaged(indepSimpleRunner));
         return self;
     }
 
@@ -1513,8 +1513,8 @@ internal partial class Module1
     /// </summary>
     internal static unsafe SharedBuffer* SharedBufferCtor(SharedBuffer* self, uint size, int id)
     {
-        ContainerAuxCtorCu((std.cu*)self, (std.cr*)((IntPtr)self + 8));
-        ShortVectorBuy((std.cd*)self, size);
+        ShortVectorAuxCtor((std.ShortVectorAux*)self, (std.ShortAllocator*)((IntPtr)self + 8));
+        ShortVectorBuy((std.ShortVector*)self, size);
         *(int*)((IntPtr)self + 16) = *(int*)((IntPtr)self + 20);
         SharedBufferSetId(self, id);
         return self;
@@ -1526,7 +1526,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe SharedBuffers* aui(SharedBuffers* self, ushort size, int count, [MarshalAs(UnmanagedType.U1)] bool wait)
     {
-        std.ce* buffers = (std.ce*)((IntPtr)self + 4);
+        std.BufferPtrVector* buffers = (std.BufferPtrVector*)((IntPtr)self + 4);
         int first = (int)@new((uint)count * 4U);
         *(int*)buffers = 0;
         *(int*)((IntPtr)buffers + 12) = first;
@@ -1536,7 +1536,7 @@ internal partial class Module1
         {
             *(int*)(first + id * 4) = (int)SharedBufferCtor((SharedBuffer*)@new(28U), size, id);
         }
-        BufferRingCtor((boost.cj*)((IntPtr)self + 28), (uint)count, BufferPtrAllocatorCtor((std.cg*)((IntPtr)buffers + 8)));
+        BufferRingCtor((boost.BufferRing*)((IntPtr)self + 28), (uint)count, BufferPtrAllocatorCtor((std.BufferPtrAllocator*)((IntPtr)buffers + 8)));
         CondVarCtor((CondVarWin32*)((IntPtr)self + 48));
         SyncedSectionCtor((SyncedSectionWin32*)((IntPtr)self + 56));
         *(sbyte*)((IntPtr)self + 84) = wait ? (sbyte)1 : (sbyte)0;
@@ -1546,17 +1546,17 @@ internal partial class Module1
 
     internal static unsafe void auj(SharedBuffers* self)
     {
-        std.ce* buffers = (std.ce*)((IntPtr)self + 4);
+        std.BufferPtrVector* buffers = (std.BufferPtrVector*)((IntPtr)self + 4);
         uint count = BufferPtrVectorSize(buffers);
         for (uint index = 0U; index < count; index++)
         {
-            std.cd* buffer = (std.cd*)*(int*)BufferPtrVectorAt(buffers, index);
+            std.ShortVector* buffer = (std.ShortVector*)*(int*)BufferPtrVectorAt(buffers, index);
             ShortVectorTidy(buffer);
-            ContainerAuxDtorCu((std.cu*)buffer);
+            ShortVectorAuxDtor((std.ShortVectorAux*)buffer);
             delete((void*)buffer);
         }
         delete((void*)*(int*)((IntPtr)buffers + 12));
-        BufferRingDtor((boost.cj*)((IntPtr)self + 28));
+        BufferRingDtor((boost.BufferRing*)((IntPtr)self + 28));
         CondVarDtor((CondVarWin32*)((IntPtr)self + 48));
         SyncedSectionDtor((SyncedSectionWin32*)((IntPtr)self + 56));
     }
@@ -1566,7 +1566,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe SharedBuffer* SharedBuffersNextFree(SharedBuffers* self)
     {
-        std.ce* buffers = (std.ce*)((IntPtr)self + 4);
+        std.BufferPtrVector* buffers = (std.BufferPtrVector*)((IntPtr)self + 4);
         uint index = (uint)*(int*)((IntPtr)self + 88);
         *(int*)((IntPtr)self + 88) = (int)((index + 1U) % BufferPtrVectorSize(buffers));
         return (SharedBuffer*)*(int*)BufferPtrVectorAt(buffers, index);
@@ -1575,7 +1575,7 @@ internal partial class Module1
     internal static unsafe void SharedBuffersPush(SharedBuffers* self, SharedBuffer* buffer)
     {
         SyncedSectionEnter((SyncedSectionWin32*)((IntPtr)self + 56));
-        BufferRingPushBack((boost.cj*)((IntPtr)self + 28), buffer);
+        BufferRingPushBack((boost.BufferRing*)((IntPtr)self + 28), buffer);
         SyncedSectionLeave((SyncedSectionWin32*)((IntPtr)self + 56));
         CondVarSignal((CondVarWin32*)((IntPtr)self + 48));
     }
@@ -1586,7 +1586,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe SharedBuffer* SharedBuffersPop(SharedBuffers* self)
     {
-        boost.cj* ring = (boost.cj*)((IntPtr)self + 28);
+        boost.BufferRing* ring = (boost.BufferRing*)((IntPtr)self + 28);
         while (true)
         {
             SyncedSectionEnter((SyncedSectionWin32*)((IntPtr)self + 56));
@@ -1642,7 +1642,7 @@ internal partial class Module1
         LoopbackCapture device = (LoopbackCapture)((GCHandle)new IntPtr(*(int*)((IntPtr)self + 16))).Target;
         SharedBuffer* buffer = SharedBuffersNextFree(sharedBuffers);
         int frames = ahj / 2;
-        short* left = ShortVectorAt((std.cd*)buffer, 0U);
+        short* left = ShortVectorAt((std.ShortVector*)buffer, 0U);
         device.Read(left, left + frames, frames);
         SharedBuffersPush(sharedBuffers, buffer);
         long captured = *(long*)((IntPtr)self + 32) + frames;
@@ -1656,8 +1656,8 @@ internal partial class Module1
 
     internal static unsafe UDPSenderWinDotNet* ave(UDPSenderWinDotNet* self)
     {
-        UdpClientHandleCtor((hy*)((IntPtr)self + 4));
-        UdpClientHandleAssign((hy*)((IntPtr)self + 4), new UdpClient());
+        UdpClientHandleCtor((UdpClientHandle*)((IntPtr)self + 4));
+        UdpClientHandleAssign((UdpClientHandle*)((IntPtr)self + 4), new UdpClient());
         return self;
     }
 
@@ -1669,7 +1669,7 @@ internal partial class Module1
     {
         try
         {
-            UdpClientHandleGet((hy*)((IntPtr)self + 4)).Send(datagram, datagram.Length, cmb((std.az*)address), IPPortGetPort(address));
+            UdpClientHandleGet((UdpClientHandle*)((IntPtr)self + 4)).Send(datagram, datagram.Length, cmb((std.CxxString*)address), IPPortGetPort(address));
         }
         catch (SocketException)
         {
@@ -1688,7 +1688,7 @@ internal partial class Module1
         *(int*)((IntPtr)self + 4) = (int)serviceDelegate;
         *(int*)((IntPtr)self + 8) = (int)wrapper;
         *(int*)((IntPtr)self + 12) = (int)sender;
-        ManagedHandleCtor((it*)((IntPtr)self + 16));
+        ManagedHandleCtor((ReceiverHandle*)((IntPtr)self + 16));
         int head = (int)@new(8U);
         *(int*)head = head;
         *(int*)(head + 4) = head;
@@ -1701,13 +1701,13 @@ internal partial class Module1
 
     internal static unsafe void awy(ServiceAddresses* self)
     {
-        ManagedHandleDtor((it*)((IntPtr)self + 16));
+        ManagedHandleDtor((ReceiverHandle*)((IntPtr)self + 16));
         int head = *(int*)((IntPtr)self + 40);
         int node = *(int*)head;
         while (node != head)
         {
             int next = *(int*)node;
-            StringDtor((std.az*)(node + 8));
+            StringDtor((std.CxxString*)(node + 8));
             delete((void*)node);
             node = next;
         }
@@ -1723,7 +1723,7 @@ internal partial class Module1
     {
         String multicastGroup = ConfigurationManager.AppSettings["MulticastGroup"];
         UDPReceiverWinDotNetManaged receiver = new UDPReceiverWinDotNetManaged((UDPReceiverCallback*)self, int.Parse(ConfigurationManager.AppSettings["ControlPort"]), String.IsNullOrEmpty(multicastGroup) ? null : multicastGroup);
-        ManagedHandleAssign((it*)((IntPtr)self + 16), receiver);
+        ManagedHandleAssign((ReceiverHandle*)((IntPtr)self + 16), receiver);
         receiver.run();
     }
 
@@ -1732,11 +1732,11 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void axc(ServiceAddresses* self)
     {
-        UDPReceiverWinDotNetManaged receiver = ManagedHandleGet((it*)((IntPtr)self + 16));
+        UDPReceiverWinDotNetManaged receiver = ManagedHandleGet((ReceiverHandle*)((IntPtr)self + 16));
         if (receiver != null)
         {
             receiver.close();
-            ManagedHandleAssign((it*)((IntPtr)self + 16), null);
+            ManagedHandleAssign((ReceiverHandle*)((IntPtr)self + 16), null);
         }
         SyncedSectionEnter((SyncedSectionWin32*)((IntPtr)self + 48));
         int head = *(int*)((IntPtr)self + 40);
@@ -1755,16 +1755,16 @@ internal partial class Module1
     {
         int head = *(int*)((IntPtr)self + 40);
         int node = *(int*)head;
-        while (node != head && GlobalFunctions.CompareKeys(cmb((std.az*)(node + 8)), ip))
+        while (node != head && GlobalFunctions.CompareKeys(cmb((std.CxxString*)(node + 8)), ip))
         {
             node = *(int*)node;
         }
-        if (node != head && !GlobalFunctions.CompareKeys(ip, cmb((std.az*)(node + 8))))
+        if (node != head && !GlobalFunctions.CompareKeys(ip, cmb((std.CxxString*)(node + 8))))
         {
             return (IPPort*)(node + 8);
         }
         int inserted = (int)@new(72U);
-        StringCtor((std.az*)(inserted + 8), ip);
+        StringCtor((std.CxxString*)(inserted + 8), ip);
         *(sbyte*)(inserted + 8 + 60) = 0;
         *(int*)inserted = node;
         *(int*)(inserted + 4) = *(int*)(node + 4);
@@ -1781,11 +1781,11 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void ServiceAddressesReceived(ServiceAddresses* self, std.NativeBuffer* data, String ip)
     {
-        if (ByteVectorSize((std.ij*)data) < 108U)
+        if (ByteVectorSize((std.ByteVector*)data) < 108U)
         {
             return;
         }
-        ControlMsg* message = (ControlMsg*)ByteVectorAt((std.ij*)data, 0U);
+        ControlMsg* message = (ControlMsg*)ByteVectorAt((std.ByteVector*)data, 0U);
         SyncedSectionEnter((SyncedSectionWin32*)((IntPtr)self + 48));
         IPPort* address = ServiceAddressesAt(self, ip);
         bool changed = !IPPortIsEnabled(address);
@@ -1856,7 +1856,7 @@ internal partial class Module1
         {
             count += IPPortIsEnabled((IPPort*)(node + 8)) ? 1 : 0;
         }
-        std.hv* current = (std.hv*)@new(24U);
+        std.AddressVector* current = (std.AddressVector*)@new(24U);
         int first = (int)@new((uint)count * 28U);
         *(int*)current = 0;
         *(int*)((IntPtr)current + 12) = first;
@@ -1867,7 +1867,7 @@ internal partial class Module1
         {
             if (IPPortIsEnabled((IPPort*)(node + 8)))
             {
-                StringCtor((std.az*)last, cmb((std.az*)(node + 8)));
+                StringCtor((std.CxxString*)last, cmb((std.CxxString*)(node + 8)));
                 last += 28;
             }
         }
@@ -1876,7 +1876,7 @@ internal partial class Module1
         OnAddressesChanged((ServiceDelegateImp*)*(int*)((IntPtr)self + 4), current);
         for (last = first; last != first + count * 28; last += 28)
         {
-            StringDtor((std.az*)last);
+            StringDtor((std.CxxString*)last);
         }
         delete((void*)first);
         delete((void*)current);
@@ -1889,13 +1889,13 @@ internal partial class Module1
         return self;
     }
 
-    internal static unsafe void bcc(std.hv* currentAddresses)
+    internal static unsafe void bcc(std.AddressVector* currentAddresses)
     {
         List<String> addresses = new List<String>();
-        uint count = StringVectorSize((std.hs*)currentAddresses);
+        uint count = StringVectorSize((std.StringVector*)currentAddresses);
         for (uint index = 0U; index < count; index++)
         {
-            addresses.Add(cmb((std.az*)((int)(index * 28U) + *(int*)((IntPtr)currentAddresses + 12))));
+            addresses.Add(cmb((std.CxxString*)((int)(index * 28U) + *(int*)((IntPtr)currentAddresses + 12))));
         }
         Util.updateGridView(gridView, addresses, labelNoDevice, pictureBoxStreaming, pictureBoxNotStreaming);
     }
@@ -1936,7 +1936,7 @@ internal partial class Module1
         *(long*)self = 0L;
         VolumeInterpolatorCtor((VolumeInterpolator*)((IntPtr)self + 8));
         SyncedSectionCtor((SyncedSectionWin32*)((IntPtr)self + 20));
-        ByteRingCtor((boost.ir*)((IntPtr)self + 240600), 32768U, ByteAllocatorCtor((std.ik*)((IntPtr)self + 4)));
+        ByteRingCtor((boost.ByteRing*)((IntPtr)self + 240600), 32768U, ByteAllocatorCtor((std.ByteAllocator*)((IntPtr)self + 4)));
         *(int*)((IntPtr)self + 240624) = 0;
         return self;
     }
@@ -2024,8 +2024,8 @@ internal partial class Module1
             VolumeInterpolator* volume = (VolumeInterpolator*)((IntPtr)streamBuffer + 8);
             VolumeInterpolatorStep(volume);
             float gain = *(float*)((IntPtr)volume + 4);
-            uint count = ShortVectorSize((std.cd*)buffer);
-            short* samples = ShortVectorAt((std.cd*)buffer, 0U);
+            uint count = ShortVectorSize((std.ShortVector*)buffer);
+            short* samples = ShortVectorAt((std.ShortVector*)buffer, 0U);
             for (uint index = 0U; index < count; index++)
             {
                 samples[index] = (short)(samples[index] * gain);
@@ -2033,7 +2033,7 @@ internal partial class Module1
             int frames = (int)count / 2;
             StreamBufferAddBytes(streamBuffer, lame_encode_buffer(lame, samples, samples + frames, frames, (byte*)((IntPtr)streamBuffer + 4008), 236592));
         }
-        boost.ir* ring = (boost.ir*)((IntPtr)streamBuffer + 240600);
+        boost.ByteRing* ring = (boost.ByteRing*)((IntPtr)streamBuffer + 240600);
         byte[] datagram = new byte[*(int*)((IntPtr)ring + 16)];
         for (int index = 0; index < datagram.Length; index++)
         {

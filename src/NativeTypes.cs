@@ -10,7 +10,7 @@ using System.Runtime.InteropServices;
 [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct ServiceDelegate { }
 // +4 GCHandle of the download panel.
 [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct ServiceDelegateImp { }
-// Implemented by UDPSenderWinDotNet: +4 hy holding its UdpClient.
+// Implemented by UDPSenderWinDotNet: +4 UdpClientHandle holding its UdpClient.
 [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct UDPSender { }
 [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct UDPSenderWinDotNet { }
 [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct TCPSessionWinDotNet { }
@@ -19,8 +19,8 @@ using System.Runtime.InteropServices;
 // +4 vector<SharedBuffer*>, +28 ring of filled buffers, +48 CondVarWin32, +56 SyncedSectionWin32,
 // +84 whether taking a buffer waits, +88 the next buffer to fill.
 [StructLayout(LayoutKind.Sequential, Size = 96)] internal struct SharedBuffers { }
-// Implements UDPReceiverCallback. +4 delegate, +8 CPPWrapper, +12 UDP sender, +16 it holding the
-// receiver, +20 map of IPPorts (head node +40, size +44), +48 SyncedSectionWin32.
+// Implements UDPReceiverCallback. +4 delegate, +8 CPPWrapper, +12 UDP sender, +16 ReceiverHandle
+// holding the receiver, +20 map of IPPorts (head node +40, size +44), +48 SyncedSectionWin32.
 [StructLayout(LayoutKind.Sequential, Size = 76)] internal struct ServiceAddresses { }
 // Implements AudioIn. +4 SharedBuffers, +8 capture runner, +12 capture thread, +16 GCHandle of the
 // capture device, +24 start time in ticks, +32 frames captured, +40 started flag.
@@ -39,7 +39,7 @@ using System.Runtime.InteropServices;
 [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct CondVarWin32 { }
 // +4 critical section.
 [StructLayout(LayoutKind.Sequential, Size = 28)] internal struct SyncedSectionWin32 { }
-// Implements IndepSimpleThread: +4 cb holding its SimpleThreadWinDotNetManaged.
+// Implements IndepSimpleThread: +4 ThreadHandle holding its SimpleThreadWinDotNetManaged.
 [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct SimpleThreadWinDotNet { }
 [StructLayout(LayoutKind.Sequential, Size = 1)] internal struct IndepConcurrency { }
 [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct IndepSimpleThread { }
@@ -49,10 +49,10 @@ using System.Runtime.InteropServices;
 // +4 delegate.
 [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct CheckVersion { }
 // GCHandle holders: a SimpleThreadWinDotNetManaged, a TcpClient, a UdpClient, a receiver.
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct cb { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct hx { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct hy { }
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct it { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct ThreadHandle { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct TcpClientHandle { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct UdpClientHandle { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct ReceiverHandle { }
 
 // The value handed to lame_set_quality.
 internal enum lameEncoderQuality

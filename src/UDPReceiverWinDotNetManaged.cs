@@ -93,7 +93,7 @@ unsafe partial class UDPReceiverWinDotNetManaged : IDisposable
         byte[] data = _udpClient.EndReceive(result, ref sender);
         fixed (byte* bytes = data)
         {
-            Module1.ByteVectorAssign((std.ij*)_vDataBuffer, bytes, (uint)data.Length);
+            Module1.ByteVectorAssign((std.ByteVector*)_vDataBuffer, bytes, (uint)data.Length);
         }
         Monitor.Exit(this);
 

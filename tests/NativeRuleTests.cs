@@ -8,7 +8,7 @@ public unsafe class NativeRuleTests
     [Fact]
     public void ByteRingWrapsOverwritesTheOldestWhenFullAndPops()
     {
-        boost.ir* ring = Module1.ByteRingCtor((boost.ir*)Module1.@new(20U), 4U, null);
+        boost.ByteRing* ring = Module1.ByteRingCtor((boost.ByteRing*)Module1.@new(20U), 4U, null);
         for (byte value = 1; value <= 5; value++)
         {
             Module1.bda(ring, value);
@@ -30,7 +30,7 @@ public unsafe class NativeRuleTests
     [Fact]
     public void BufferRingWrapsOverwritesTheOldestWhenFullAndPops()
     {
-        boost.cj* ring = Module1.BufferRingCtor((boost.cj*)Module1.@new(20U), 3U, null);
+        boost.BufferRing* ring = Module1.BufferRingCtor((boost.BufferRing*)Module1.@new(20U), 3U, null);
         for (int value = 1; value <= 4; value++)
         {
             Module1.BufferRingPushBack(ring, (SharedBuffer*)(value * 16));
@@ -47,7 +47,7 @@ public unsafe class NativeRuleTests
     [Fact]
     public void ShortVectorBuyOfNothingLeavesAnEmptyVector()
     {
-        std.cd* vector = (std.cd*)Module1.@new(24U);
+        std.ShortVector* vector = (std.ShortVector*)Module1.@new(24U);
         Assert.False(Module1.ShortVectorBuy(vector, 0U));
         Assert.Equal(0, *(int*)((IntPtr)vector + 12));
         Assert.Equal(0U, Module1.ShortVectorSize(vector));
@@ -80,7 +80,7 @@ public unsafe class NativeRuleTests
         {
             SharedBuffer* buffer = Module1.SharedBuffersNextFree(buffers);
             ids[index] = Module1.SharedBufferGetId(buffer);
-            Assert.Equal(8U, Module1.ShortVectorSize((std.cd*)buffer));
+            Assert.Equal(8U, Module1.ShortVectorSize((std.ShortVector*)buffer));
             Module1.SharedBuffersPush(buffers, buffer);
         }
         Assert.Equal(new[] { 0, 1, 2, 0 }, ids);

@@ -4,9 +4,9 @@ namespace boost
 {
     // boost::circular_buffer<unsigned char>: +0 storage, +4 end of storage, +8 front, +12 back,
     // +16 count.
-    [StructLayout(LayoutKind.Sequential, Size = 20)] internal struct ir { }
+    [StructLayout(LayoutKind.Sequential, Size = 20)] internal struct ByteRing { }
     // boost::circular_buffer<SharedBuffer*>, the same layout with 4-byte slots.
-    [StructLayout(LayoutKind.Sequential, Size = 20)] internal struct cj { }
+    [StructLayout(LayoutKind.Sequential, Size = 20)] internal struct BufferRing { }
 
     namespace noncopyable_
     {
@@ -15,7 +15,7 @@ namespace boost
 
     namespace exception_detail
     {
-        [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct ca { }
+        [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct refcount_ptr { }
         [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct error_info_container { }
     }
 }

@@ -25,54 +25,51 @@ namespace std
         {
         }
     }
-    // std::basic_string<char>: +0 container aux, +4 text (capacity below 16) or pointer to it,
-    // +20 size, +24 capacity.
-    [StructLayout(LayoutKind.Sequential, Size = 28)] internal struct az { }
     // std::vector<short>: +0 container aux, +8 allocator, +12 first, +16 last, +20 end of storage.
-    [StructLayout(LayoutKind.Sequential, Size = 24)] internal struct cd { }
+    [StructLayout(LayoutKind.Sequential, Size = 24)] internal struct ShortVector { }
     // std::vector<std::vector<short>> (24-byte elements).
-    [StructLayout(LayoutKind.Sequential, Size = 24)] internal struct cc { }
+    [StructLayout(LayoutKind.Sequential, Size = 24)] internal struct ShortVectorList { }
     // std::vector<SharedBuffer*>.
-    [StructLayout(LayoutKind.Sequential, Size = 24)] internal struct ce { }
+    [StructLayout(LayoutKind.Sequential, Size = 24)] internal struct BufferPtrVector { }
     // std::vector<std::string> (28-byte elements).
-    [StructLayout(LayoutKind.Sequential, Size = 24)] internal struct hs { }
+    [StructLayout(LayoutKind.Sequential, Size = 24)] internal struct StringVector { }
     // std::vector<unsigned char>.
-    [StructLayout(LayoutKind.Sequential, Size = 24)] internal struct ij { }
+    [StructLayout(LayoutKind.Sequential, Size = 24)] internal struct ByteVector { }
     // The addresses that OnAddressesChanged reports, with the layout of hs.
-    [StructLayout(LayoutKind.Sequential, Size = 24)] internal struct hv { }
+    [StructLayout(LayoutKind.Sequential, Size = 24)] internal struct AddressVector { }
     // The receiver's datagram bytes, with the layout of ij.
     [StructLayout(LayoutKind.Sequential, Size = 24)] internal struct NativeBuffer { }
     // Checked vector iterators: +0 container aux, +4 element pointer.
-    [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct aq { }
-    [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct cf { }
-    [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct ii { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct ShortVectorIterator { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct BufferPtrVectorIterator { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct StringVectorIterator { }
     // Maps and sets: +20 head node, +24 size.
     [StructLayout(LayoutKind.Sequential, Size = 28)]
-    internal struct gk
+    internal struct Map
     {
-        [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct gl { }
-        [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct gm { }
+        [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct ConstIterator { }
+        [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct Iterator { }
     }
     [StructLayout(LayoutKind.Sequential, Size = 28)]
-    internal struct hd
+    internal struct Set
     {
-        [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct he { }
-        [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct hf { }
+        [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct ConstIterator { }
+        [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct Iterator { }
     }
     // std::map<std::string, IPPort>: +20 head node, +24 size.
-    [StructLayout(LayoutKind.Sequential, Size = 28)] internal struct hm { }
+    [StructLayout(LayoutKind.Sequential, Size = 28)] internal struct AddressMap { }
     // std::queue: +28 size.
-    [StructLayout(LayoutKind.Sequential, Size = 32)] internal struct hg { }
+    [StructLayout(LayoutKind.Sequential, Size = 32)] internal struct Queue { }
     // std::pair<unsigned short, unsigned short>.
-    [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct iq { }
+    [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct UShortPair { }
     // Allocators.
-    [StructLayout(LayoutKind.Sequential, Size = 1)] internal struct cr { }
-    [StructLayout(LayoutKind.Sequential, Size = 1)] internal struct cg { }
+    [StructLayout(LayoutKind.Sequential, Size = 1)] internal struct ShortAllocator { }
+    [StructLayout(LayoutKind.Sequential, Size = 1)] internal struct BufferPtrAllocator { }
     [StructLayout(LayoutKind.Sequential, Size = 1)] internal struct cn { }
-    [StructLayout(LayoutKind.Sequential, Size = 1)] internal struct dp { }
-    [StructLayout(LayoutKind.Sequential, Size = 1)] internal struct ik { }
+    [StructLayout(LayoutKind.Sequential, Size = 1)] internal struct AuxAllocator { }
+    [StructLayout(LayoutKind.Sequential, Size = 1)] internal struct ByteAllocator { }
     // Container aux holders and null pointers.
-    [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct cu { }
+    [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct ShortVectorAux { }
     [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct df { }
     [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct du { }
     [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct dv { }
@@ -89,6 +86,8 @@ namespace std
     [StructLayout(LayoutKind.Sequential, Size = 40)] internal struct runtime_error { }
     [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct gp { }
     // The C++ library types of the runtime imports.
+    // std::basic_string<char>: +0 container aux, +4 text (capacity below 16) or pointer to it,
+    // +20 size, +24 capacity.
     [StructLayout(LayoutKind.Sequential, Size = 28)] internal struct CxxString { }
     [StructLayout(LayoutKind.Sequential, Size = 28)] internal struct CxxWString { }
     [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct CxxWStringIterator { }
