@@ -63,12 +63,12 @@ internal partial class Module1
 
     internal static unsafe sbyte* LogicErrorWhat(std.logic_error* self)
     {
-        return cmc((std.CxxString*)((IntPtr)self + 12));
+        return StringCStr((std.CxxString*)((IntPtr)self + 12));
     }
 
     internal static unsafe sbyte* RuntimeErrorWhat(std.runtime_error* self)
     {
-        return cmc((std.CxxString*)((IntPtr)self + 12));
+        return StringCStr((std.CxxString*)((IntPtr)self + 12));
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -84,7 +84,7 @@ internal partial class Module1
     {
         if (*(byte*)((IntPtr)self + 40) == 0)
         {
-            aql(self, 0, 0);
+            CoreAudioOpen(self, 0, 0);
             *(sbyte*)((IntPtr)self + 40) = 1;
         }
     }
@@ -192,9 +192,9 @@ internal partial class Module1
         // go to the length-error path instead of allocating.
         if (_Capacity > 2147483647U)
         {
-            arh();
+            VectorLengthError();
         }
-        short* ptr = ari((std.ShortAllocator*)((IntPtr)self + 8), _Capacity);
+        short* ptr = ShortAllocatorAllocate((std.ShortAllocator*)((IntPtr)self + 8), _Capacity);
         *(int*)((IntPtr)self + 12) = (int)ptr;
         *(int*)((IntPtr)self + 16) = (int)ptr;
         *(int*)((IntPtr)self + 20) = (int)_Capacity * 2 + (int)ptr;
@@ -446,7 +446,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe IndepConcurrency* GetConcurrency()
     {
-        if (agw == null)
+        if (Concurrency == null)
         {
             IndepConcurrency* memory = (IndepConcurrency*)@new(1U);
             bool constructed = false;
@@ -463,9 +463,9 @@ internal partial class Module1
                     delete((void*)memory);
                 }
             }
-            agw = indepConcurrency;
+            Concurrency = indepConcurrency;
         }
-        return agw;
+        return Concurrency;
     }
 
     internal static unsafe IndepSimpleThread* CreateSimpleThread(IndepConcurrency* self, IndepSimpleRunner* indepSimpleRunner)
@@ -477,7 +477,7 @@ internal partial class Module1
         {
             if (memory != null)
             {
-                thread = att(memory, indepSimpleRunner);
+                thread = SimpleThreadCtor(memory, indepSimpleRunner);
             }
             else
             {
@@ -516,7 +516,7 @@ internal partial class Module1
 
     internal static unsafe void TcpSessionConnect(TCPSessionWinDotNet* self, std.CxxString* ip, ushort port)
     {
-        cmb(ip);
+        StringToManaged(ip);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -539,7 +539,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void* GpDeletingDtor(std.gp* self, uint flags)
     {
-        bbe(self);
+        GpDtor(self);
         if ((flags & 1U) != 0U)
         {
             delete((void*)self);
@@ -556,7 +556,7 @@ internal partial class Module1
         {
             if (memory != null)
             {
-                sender = ave(memory);
+                sender = UdpSenderCtor(memory);
             }
             else
             {
@@ -618,7 +618,7 @@ internal partial class Module1
             byte* source = (byte*)((IntPtr)self + 4008);
             do
             {
-                bda(ring, source[index]);
+                ByteRingPushBack(ring, source[index]);
                 *(int*)((IntPtr)self + 240624) = *(int*)((IntPtr)self + 240624) + 1;
                 index++;
             }
@@ -628,7 +628,7 @@ internal partial class Module1
 
     internal static unsafe void OnAddressesChanged(ServiceDelegateImp* self, std.AddressVector* currentAddresses)
     {
-        bcc(currentAddresses);
+        ShowAddresses(currentAddresses);
     }
 
     internal static unsafe void ServiceDelegateImpDtor(ServiceDelegateImp* self)
@@ -665,7 +665,7 @@ internal partial class Module1
         {
             if (memory != null)
             {
-                audio = aqg(memory, sharedBuffers);
+                audio = CoreAudioCtor(memory, sharedBuffers);
             }
             else
             {
@@ -694,7 +694,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe CPPWrapper* CPPWrapperCtor(CPPWrapper* self)
     {
-        *(int*)self = (int)aym();
+        *(int*)self = (int)CreateServiceDelegate();
         UDPSenderWinDotNet* senderMemory = (UDPSenderWinDotNet*)@new(8U);
         bool constructed = false;
         UDPSenderWinDotNet* sender;
@@ -702,7 +702,7 @@ internal partial class Module1
         {
             if (senderMemory != null)
             {
-                sender = ave(senderMemory);
+                sender = UdpSenderCtor(senderMemory);
             }
             else
             {
@@ -725,8 +725,8 @@ internal partial class Module1
         {
             if (buffersMemory != null)
             {
-                // Creates 448 buffers, each sized by ahj truncated to 16 bits.
-                buffers = aui(buffersMemory, unchecked((ushort)ahj), 448, true);
+                // Creates 448 buffers, each sized by SamplesPerBuffer truncated to 16 bits.
+                buffers = SharedBuffersCtor(buffersMemory, unchecked((ushort)SamplesPerBuffer), 448, true);
             }
             else
             {
@@ -749,7 +749,7 @@ internal partial class Module1
         {
             if (addressesMemory != null)
             {
-                addresses = awx(addressesMemory, (ServiceDelegate*)*(int*)self, self, (UDPSender*)*(int*)((IntPtr)self + 4));
+                addresses = ServiceAddressesCtor(addressesMemory, (ServiceDelegate*)*(int*)self, self, (UDPSender*)*(int*)((IntPtr)self + 4));
             }
             else
             {
@@ -773,7 +773,7 @@ internal partial class Module1
         {
             if (audioMemory != null)
             {
-                audio = aqg(audioMemory, sharedBuffers);
+                audio = CoreAudioCtor(audioMemory, sharedBuffers);
             }
             else
             {
@@ -796,7 +796,7 @@ internal partial class Module1
 
     internal static unsafe void* ServiceAddressesDeletingDtor(ServiceAddresses* self, uint flags)
     {
-        awy(self);
+        ServiceAddressesDtor(self);
         if ((flags & 1U) != 0U)
         {
             delete((void*)self);
@@ -806,7 +806,7 @@ internal partial class Module1
 
     internal static unsafe void* SharedBuffersDeletingDtor(SharedBuffers* self, uint flags)
     {
-        auj(self);
+        SharedBuffersDtor(self);
         if ((flags & 1U) != 0U)
         {
             delete((void*)self);
@@ -816,8 +816,8 @@ internal partial class Module1
 
     internal static unsafe void SetEncoderQuality(CPPWrapper* self, lameEncoderQuality quality)
     {
-        azb(self);
-        azc(self, quality);
+        CloseEncoder(self);
+        OpenEncoder(self, quality);
     }
 
     /// <summary>
@@ -826,13 +826,13 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void SetEncoderQuality(CPPWrapper* self, int qualityIndex)
     {
-        azb(self);
+        CloseEncoder(self);
         lameEncoderQuality lameEncoderQuality = lameEncoderQuality.LAME_QUAL_WORST;
         if (qualityIndex > 0)
         {
             lameEncoderQuality = lameEncoderQuality.LAME_QUAL_BEST;
         }
-        azc(self, lameEncoderQuality);
+        OpenEncoder(self, lameEncoderQuality);
     }
 
     /// <summary>
@@ -840,13 +840,13 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void StartService(CPPWrapper* self)
     {
-        axb((ServiceAddresses*)*(int*)((IntPtr)self + 12));
-        azj(self);
+        ServiceAddressesStart((ServiceAddresses*)*(int*)((IntPtr)self + 12));
+        StartStreaming(self);
     }
 
     internal static unsafe void StopService(CPPWrapper* self)
     {
-        axc((ServiceAddresses*)*(int*)((IntPtr)self + 12));
+        ServiceAddressesStop((ServiceAddresses*)*(int*)((IntPtr)self + 12));
     }
 
     internal static unsafe ServiceDelegate* GetDelegate(CPPWrapper* self)
@@ -977,7 +977,7 @@ internal partial class Module1
     internal static unsafe boost.BufferRing* BufferRingCtor(boost.BufferRing* self, uint buffer_capacity, std.BufferPtrAllocator* alloc)
     {
         *(int*)((IntPtr)self + 16) = 0;
-        SharedBuffer** buffer = bkc(self, buffer_capacity);
+        SharedBuffer** buffer = BufferRingAllocate(self, buffer_capacity);
         *(int*)self = (int)buffer;
         *(int*)((IntPtr)self + 4) = (int)buffer_capacity * 4 + (int)buffer;
         *(int*)((IntPtr)self + 12) = (int)buffer;
@@ -987,7 +987,7 @@ internal partial class Module1
 
     internal static unsafe void BufferRingDtor(boost.BufferRing* self)
     {
-        bet(self);
+        BufferRingDestroy(self);
     }
 
     /// <summary>
@@ -1232,7 +1232,7 @@ internal partial class Module1
     internal static unsafe boost.ByteRing* ByteRingCtor(boost.ByteRing* self, uint buffer_capacity, std.ByteAllocator* alloc)
     {
         *(int*)((IntPtr)self + 16) = 0;
-        byte* buffer = bnh(self, buffer_capacity);
+        byte* buffer = ByteRingAllocate(self, buffer_capacity);
         *(int*)self = (int)buffer;
         *(int*)((IntPtr)self + 4) = (int)buffer + (int)buffer_capacity;
         *(int*)((IntPtr)self + 12) = (int)buffer;
@@ -1312,7 +1312,7 @@ internal partial class Module1
     /// c_str: the text lies in place at +4 while the capacity at +24 is below 16, else at the
     /// pointer stored there.
     /// </summary>
-    internal static unsafe sbyte* cmc(std.CxxString* self)
+    internal static unsafe sbyte* StringCStr(std.CxxString* self)
     {
         if ((uint)*(int*)((IntPtr)self + 24) < 16U)
         {
@@ -1321,9 +1321,9 @@ internal partial class Module1
         return (sbyte*)*(int*)((IntPtr)self + 4);
     }
 
-    internal static unsafe String cmb(std.CxxString* self)
+    internal static unsafe String StringToManaged(std.CxxString* self)
     {
-        return new String(cmc(self), 0, *(int*)((IntPtr)self + 20));
+        return new String(StringCStr(self), 0, *(int*)((IntPtr)self + 20));
     }
 
     /// <summary>
@@ -1361,17 +1361,17 @@ internal partial class Module1
         *(int*)((IntPtr)self + 24) = 15;
     }
 
-    internal static void arh()
+    internal static void VectorLengthError()
     {
         throw new InvalidOperationException("vector<T> too long");
     }
 
-    internal static unsafe short* ari(std.ShortAllocator* self, uint _Count)
+    internal static unsafe short* ShortAllocatorAllocate(std.ShortAllocator* self, uint _Count)
     {
         return (short*)@new(_Count * 2U);
     }
 
-    internal static unsafe void bbe(std.gp* self)
+    internal static unsafe void GpDtor(std.gp* self)
     {
         ExceptionDtor((std.exception*)self);
     }
@@ -1393,17 +1393,17 @@ internal partial class Module1
         *(int*)((IntPtr)self + 16) = *(int*)((IntPtr)self + 12) + (int)count;
     }
 
-    internal static unsafe byte* bnh(boost.ByteRing* self, uint _Count)
+    internal static unsafe byte* ByteRingAllocate(boost.ByteRing* self, uint _Count)
     {
         return _Count == 0U ? null : (byte*)@new(_Count);
     }
 
-    internal static unsafe SharedBuffer** bkc(boost.BufferRing* self, uint _Count)
+    internal static unsafe SharedBuffer** BufferRingAllocate(boost.BufferRing* self, uint _Count)
     {
         return _Count == 0U ? null : (SharedBuffer**)@new(_Count * 4U);
     }
 
-    internal static unsafe void bet(boost.BufferRing* self)
+    internal static unsafe void BufferRingDestroy(boost.BufferRing* self)
     {
         void* buffer = (void*)*(int*)self;
         if (buffer != null)
@@ -1417,7 +1417,7 @@ internal partial class Module1
     /// storage. When the ring is full the back is the front, so the oldest byte is overwritten and
     /// the front moves on with the back.
     /// </summary>
-    internal static unsafe void bda(boost.ByteRing* self, byte item)
+    internal static unsafe void ByteRingPushBack(boost.ByteRing* self, byte item)
     {
         int capacity = *(int*)((IntPtr)self + 4) - *(int*)self;
         if (capacity == 0)
@@ -1443,7 +1443,7 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// The pointer ring's push_back, as bda with 4-byte slots.
+    /// The pointer ring's push_back, as ByteRingPushBack with 4-byte slots.
     /// </summary>
     internal static unsafe void BufferRingPushBack(boost.BufferRing* self, SharedBuffer* item)
     {
@@ -1492,7 +1492,7 @@ internal partial class Module1
         DeleteCriticalSection((_RTL_CRITICAL_SECTION*)((IntPtr)self + 4));
     }
 
-    internal static unsafe SimpleThreadWinDotNet* att(SimpleThreadWinDotNet* self, IndepSimpleRunner* indepSimpleRunner)
+    internal static unsafe SimpleThreadWinDotNet* SimpleThreadCtor(SimpleThreadWinDotNet* self, IndepSimpleRunner* indepSimpleRunner)
     {
         ThreadHandleCtor((ThreadHandle*)((IntPtr)self + 4));
         ThreadHandleAssign((ThreadHandle*)((IntPtr)self + 4), new SimpleThreadWinDotNetManaged(indepSimpleRunner));
@@ -1524,7 +1524,7 @@ internal partial class Module1
     /// count SharedBuffers of size samples, ids 0 to count - 1; wait says whether taking a filled
     /// buffer waits for one.
     /// </summary>
-    internal static unsafe SharedBuffers* aui(SharedBuffers* self, ushort size, int count, [MarshalAs(UnmanagedType.U1)] bool wait)
+    internal static unsafe SharedBuffers* SharedBuffersCtor(SharedBuffers* self, ushort size, int count, [MarshalAs(UnmanagedType.U1)] bool wait)
     {
         std.BufferPtrVector* buffers = (std.BufferPtrVector*)((IntPtr)self + 4);
         int first = (int)@new((uint)count * 4U);
@@ -1544,7 +1544,7 @@ internal partial class Module1
         return self;
     }
 
-    internal static unsafe void auj(SharedBuffers* self)
+    internal static unsafe void SharedBuffersDtor(SharedBuffers* self)
     {
         std.BufferPtrVector* buffers = (std.BufferPtrVector*)((IntPtr)self + 4);
         uint count = BufferPtrVectorSize(buffers);
@@ -1606,7 +1606,7 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe CoreAudioWin* aqg(CoreAudioWin* self, SharedBuffers* sharedBuffers)
+    internal static unsafe CoreAudioWin* CoreAudioCtor(CoreAudioWin* self, SharedBuffers* sharedBuffers)
     {
         *(int*)((IntPtr)self + 4) = (int)sharedBuffers;
         *(int*)((IntPtr)self + 8) = 0;
@@ -1619,7 +1619,7 @@ internal partial class Module1
     /// <summary>
     /// Opens the capture device and starts the capture thread.
     /// </summary>
-    internal static unsafe void aql(CoreAudioWin* self, int __unnamed001, int __unnamed002)
+    internal static unsafe void CoreAudioOpen(CoreAudioWin* self, int __unnamed001, int __unnamed002)
     {
         *(int*)((IntPtr)self + 16) = (int)((IntPtr)GCHandle.Alloc(new LoopbackCapture())).ToPointer();
         *(long*)((IntPtr)self + 24) = DateTime.UtcNow.Ticks;
@@ -1633,15 +1633,16 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// The capture thread's work: reads ahj / 2 frames into the next SharedBuffer (left half, then
-    /// right half), pushes it, and sleeps until the frames captured so far are due at 44.1 kHz.
+    /// The capture thread's work: reads SamplesPerBuffer / 2 frames into the next SharedBuffer
+    /// (left half, then right half), pushes it, and sleeps until the frames captured so far are
+    /// due at 44.1 kHz.
     /// </summary>
     internal static unsafe void CoreAudioCapture(CoreAudioWin* self)
     {
         SharedBuffers* sharedBuffers = (SharedBuffers*)*(int*)((IntPtr)self + 4);
         LoopbackCapture device = (LoopbackCapture)((GCHandle)new IntPtr(*(int*)((IntPtr)self + 16))).Target;
         SharedBuffer* buffer = SharedBuffersNextFree(sharedBuffers);
-        int frames = ahj / 2;
+        int frames = SamplesPerBuffer / 2;
         short* left = ShortVectorAt((std.ShortVector*)buffer, 0U);
         device.Read(left, left + frames, frames);
         SharedBuffersPush(sharedBuffers, buffer);
@@ -1654,7 +1655,7 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe UDPSenderWinDotNet* ave(UDPSenderWinDotNet* self)
+    internal static unsafe UDPSenderWinDotNet* UdpSenderCtor(UDPSenderWinDotNet* self)
     {
         UdpClientHandleCtor((UdpClientHandle*)((IntPtr)self + 4));
         UdpClientHandleAssign((UdpClientHandle*)((IntPtr)self + 4), new UdpClient());
@@ -1669,7 +1670,7 @@ internal partial class Module1
     {
         try
         {
-            UdpClientHandleGet((UdpClientHandle*)((IntPtr)self + 4)).Send(datagram, datagram.Length, cmb((std.CxxString*)address), IPPortGetPort(address));
+            UdpClientHandleGet((UdpClientHandle*)((IntPtr)self + 4)).Send(datagram, datagram.Length, StringToManaged((std.CxxString*)address), IPPortGetPort(address));
         }
         catch (SocketException)
         {
@@ -1683,7 +1684,7 @@ internal partial class Module1
     /// The map of IPPorts is a list in key order from the head node at +40 (+0 next, +4 previous,
     /// +8 the IPPort); +44 counts the nodes.
     /// </summary>
-    internal static unsafe ServiceAddresses* awx(ServiceAddresses* self, ServiceDelegate* serviceDelegate, CPPWrapper* wrapper, UDPSender* sender)
+    internal static unsafe ServiceAddresses* ServiceAddressesCtor(ServiceAddresses* self, ServiceDelegate* serviceDelegate, CPPWrapper* wrapper, UDPSender* sender)
     {
         *(int*)((IntPtr)self + 4) = (int)serviceDelegate;
         *(int*)((IntPtr)self + 8) = (int)wrapper;
@@ -1699,7 +1700,7 @@ internal partial class Module1
         return self;
     }
 
-    internal static unsafe void awy(ServiceAddresses* self)
+    internal static unsafe void ServiceAddressesDtor(ServiceAddresses* self)
     {
         ManagedHandleDtor((ReceiverHandle*)((IntPtr)self + 16));
         int head = *(int*)((IntPtr)self + 40);
@@ -1719,7 +1720,7 @@ internal partial class Module1
     /// Starts receiving control messages on the ControlPort setting, joining the MulticastGroup
     /// setting's group when it is set.
     /// </summary>
-    internal static unsafe void axb(ServiceAddresses* self)
+    internal static unsafe void ServiceAddressesStart(ServiceAddresses* self)
     {
         String multicastGroup = ConfigurationManager.AppSettings["MulticastGroup"];
         UDPReceiverWinDotNetManaged receiver = new UDPReceiverWinDotNetManaged((UDPReceiverCallback*)self, int.Parse(ConfigurationManager.AppSettings["ControlPort"]), String.IsNullOrEmpty(multicastGroup) ? null : multicastGroup);
@@ -1730,7 +1731,7 @@ internal partial class Module1
     /// <summary>
     /// Closes the receiver, disables every address and reports the empty list.
     /// </summary>
-    internal static unsafe void axc(ServiceAddresses* self)
+    internal static unsafe void ServiceAddressesStop(ServiceAddresses* self)
     {
         UDPReceiverWinDotNetManaged receiver = ManagedHandleGet((ReceiverHandle*)((IntPtr)self + 16));
         if (receiver != null)
@@ -1755,11 +1756,11 @@ internal partial class Module1
     {
         int head = *(int*)((IntPtr)self + 40);
         int node = *(int*)head;
-        while (node != head && GlobalFunctions.CompareKeys(cmb((std.CxxString*)(node + 8)), ip))
+        while (node != head && GlobalFunctions.CompareKeys(StringToManaged((std.CxxString*)(node + 8)), ip))
         {
             node = *(int*)node;
         }
-        if (node != head && !GlobalFunctions.CompareKeys(ip, cmb((std.CxxString*)(node + 8))))
+        if (node != head && !GlobalFunctions.CompareKeys(ip, StringToManaged((std.CxxString*)(node + 8))))
         {
             return (IPPort*)(node + 8);
         }
@@ -1867,7 +1868,7 @@ internal partial class Module1
         {
             if (IPPortIsEnabled((IPPort*)(node + 8)))
             {
-                StringCtor((std.CxxString*)last, cmb((std.CxxString*)(node + 8)));
+                StringCtor((std.CxxString*)last, StringToManaged((std.CxxString*)(node + 8)));
                 last += 28;
             }
         }
@@ -1882,20 +1883,20 @@ internal partial class Module1
         delete((void*)current);
     }
 
-    internal static unsafe ServiceDelegateImp* aym()
+    internal static unsafe ServiceDelegateImp* CreateServiceDelegate()
     {
         ServiceDelegateImp* self = (ServiceDelegateImp*)@new(8U);
         *(int*)((IntPtr)self + 4) = (int)((IntPtr)GCHandle.Alloc(downloadPanel)).ToPointer();
         return self;
     }
 
-    internal static unsafe void bcc(std.AddressVector* currentAddresses)
+    internal static unsafe void ShowAddresses(std.AddressVector* currentAddresses)
     {
         List<String> addresses = new List<String>();
         uint count = StringVectorSize((std.StringVector*)currentAddresses);
         for (uint index = 0U; index < count; index++)
         {
-            addresses.Add(cmb((std.CxxString*)((int)(index * 28U) + *(int*)((IntPtr)currentAddresses + 12))));
+            addresses.Add(StringToManaged((std.CxxString*)((int)(index * 28U) + *(int*)((IntPtr)currentAddresses + 12))));
         }
         Util.updateGridView(gridView, addresses, labelNoDevice, pictureBoxStreaming, pictureBoxNotStreaming);
     }
@@ -1944,7 +1945,7 @@ internal partial class Module1
     /// <summary>
     /// Closes the LAME encoder, if one is open, after adding what it still holds to the ring.
     /// </summary>
-    internal static unsafe void azb(CPPWrapper* self)
+    internal static unsafe void CloseEncoder(CPPWrapper* self)
     {
         StreamBuffer* streamBuffer = (StreamBuffer*)*(int*)((IntPtr)self + 20);
         if (streamBuffer == null)
@@ -1965,7 +1966,7 @@ internal partial class Module1
     /// <summary>
     /// Opens a LAME encoder of the given quality in the StreamBuffer at +20, made on first use.
     /// </summary>
-    internal static unsafe void azc(CPPWrapper* self, lameEncoderQuality quality)
+    internal static unsafe void OpenEncoder(CPPWrapper* self, lameEncoderQuality quality)
     {
         StreamBuffer* streamBuffer = (StreamBuffer*)*(int*)((IntPtr)self + 20);
         if (streamBuffer == null)
@@ -1985,12 +1986,12 @@ internal partial class Module1
     /// The start step: opens an encoder if none is open, starts the encoder thread once, and starts
     /// the audio input.
     /// </summary>
-    internal static unsafe void azj(CPPWrapper* self)
+    internal static unsafe void StartStreaming(CPPWrapper* self)
     {
         StreamBuffer* streamBuffer = (StreamBuffer*)*(int*)((IntPtr)self + 20);
         if (streamBuffer == null || *(long*)streamBuffer == 0L)
         {
-            azc(self, lameEncoderQuality.LAME_QUAL_BEST);
+            OpenEncoder(self, lameEncoderQuality.LAME_QUAL_BEST);
         }
         if (*(int*)((IntPtr)self + 24) == 0)
         {

@@ -37,17 +37,18 @@ internal partial class Module1
   internal static unsafe void* InstanceHandle;
   [FixedAddressValueType]
   internal static int ThreadCount;
-  internal static unsafe IndepConcurrency* agw;
+  internal static unsafe IndepConcurrency* Concurrency;
   /// <summary>
   /// Samples in one SharedBuffer: 1152 frames, the left channel's half first, then the right's.
   /// </summary>
-  internal static int ahj = 2304;
+  internal static int SamplesPerBuffer = 2304;
   internal static readonly unsafe char* GLOBAL_IP_KEY = (char*)Marshal.StringToHGlobalUni("ip");
   internal static readonly unsafe char* PANEL_STATE_KEY = (char*)Marshal.StringToHGlobalUni("panel");
   internal static readonly unsafe char* BTN_STATE_KEY = (char*)Marshal.StringToHGlobalUni("button");
   internal static readonly unsafe char* QUALITY_KEY = (char*)Marshal.StringToHGlobalUni("quality");
   /// <summary>
-  /// The window's controls that aym and bcc hand on; the window sets them before CPPWrapperCtor.
+  /// The window's controls that CreateServiceDelegate and ShowAddresses hand on; the window sets
+  /// them before CPPWrapperCtor.
   /// </summary>
   internal static Panel downloadPanel;
   internal static ListBox gridView;

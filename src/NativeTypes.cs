@@ -14,7 +14,7 @@ using System.Runtime.InteropServices;
 [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct UDPSender { }
 [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct UDPSenderWinDotNet { }
 [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct TCPSessionWinDotNet { }
-// A vector<short> of ahj samples and its id at +24.
+// A vector<short> of SamplesPerBuffer samples and its id at +24.
 [StructLayout(LayoutKind.Sequential, Size = 28)] internal struct SharedBuffer { }
 // +4 vector<SharedBuffer*>, +28 ring of filled buffers, +48 CondVarWin32, +56 SyncedSectionWin32,
 // +84 whether taking a buffer waits, +88 the next buffer to fill.

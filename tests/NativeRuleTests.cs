@@ -11,7 +11,7 @@ public unsafe class NativeRuleTests
         boost.ByteRing* ring = Module1.ByteRingCtor((boost.ByteRing*)Module1.@new(20U), 4U, null);
         for (byte value = 1; value <= 5; value++)
         {
-            Module1.bda(ring, value);
+            Module1.ByteRingPushBack(ring, value);
         }
         // Full at 4: the fifth push overwrote 1, and the front moved with the back.
         Assert.Equal(4, *(int*)((IntPtr)ring + 16));
@@ -19,7 +19,7 @@ public unsafe class NativeRuleTests
         Module1.ByteRingPopFront(ring);
         Module1.ByteRingPopFront(ring);
         Module1.ByteRingPopFront(ring);
-        Module1.bda(ring, 6);
+        Module1.ByteRingPushBack(ring, 6);
         // The front wrapped past the end of storage; index 1 wraps back to its start.
         Assert.Equal(2, *(int*)((IntPtr)ring + 16));
         Assert.Equal(5, *Module1.ByteRingAt(ring, 0U));
@@ -73,7 +73,7 @@ public unsafe class NativeRuleTests
     [Fact]
     public void SharedBuffersAreFilledInTurnAndTakenOldestFirst()
     {
-        SharedBuffers* buffers = Module1.aui((SharedBuffers*)Module1.@new(96U), 8, 3, false);
+        SharedBuffers* buffers = Module1.SharedBuffersCtor((SharedBuffers*)Module1.@new(96U), 8, 3, false);
         Assert.True(Module1.SharedBuffersPop(buffers) == null);
         int[] ids = new int[4];
         for (int index = 0; index < 4; index++)
@@ -88,6 +88,6 @@ public unsafe class NativeRuleTests
         Assert.Equal(1, Module1.SharedBufferGetId(Module1.SharedBuffersPop(buffers)));
         Assert.Equal(2, Module1.SharedBufferGetId(Module1.SharedBuffersPop(buffers)));
         Assert.Equal(0, Module1.SharedBufferGetId(Module1.SharedBuffersPop(buffers)));
-        Module1.auj(buffers);
+        Module1.SharedBuffersDtor(buffers);
     }
 }
