@@ -9,7 +9,7 @@ internal struct GcHandleHolder
 		GCHandle sourceHandle = GCHandle.FromIntPtr(new IntPtr(*(int*)source));
 		// A new handle to the same object, so source and target must each be freed separately.
 		GCHandle value = GCHandle.Alloc(sourceHandle.Target);
-		*(int*)target = (int)(void*)GCHandle.ToIntPtr(value);
+		*(int*)target = (int)GCHandle.ToIntPtr(value);
 	}
 
 	public unsafe static void FreeHandle(GcHandleHolder* target)

@@ -94,7 +94,7 @@ unsafe class MainForm : Form
             Module1.StartService(_wrapper);
         }
         // The hidden download panel gets its handle here, so the version check can invoke on it.
-        IntPtr downloadPanelHandle = downloadPanel.Handle;
+        _ = downloadPanel.Handle;
         Module1.CheckVersionStart(Module1.CheckVersionCtor((CheckVersion*)Module1.@new(8U), Module1.GetDelegate(_wrapper)));
     }
 

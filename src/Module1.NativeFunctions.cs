@@ -171,7 +171,7 @@ internal partial class Module1
 
     internal static unsafe void AuxAllocatorDeallocate(std.AuxAllocator* self, std._Aux_cont* _Ptr, uint __unnamed001)
     {
-        delete((void*)_Ptr);
+        delete(_Ptr);
     }
 
     /// <summary>
@@ -236,7 +236,7 @@ internal partial class Module1
 
     internal static unsafe void ShortAllocatorDeallocate(std.ShortAllocator* self, short* _Ptr, uint __unnamed001)
     {
-        delete((void*)_Ptr);
+        delete(_Ptr);
     }
 
     internal static unsafe uint ShortVectorMaxSize(std.ShortVector* self)
@@ -312,8 +312,7 @@ internal partial class Module1
 
     internal static unsafe std._Scalar_ptr_iterator_tag PointerCategory(short** first, short** second)
     {
-        std._Scalar_ptr_iterator_tag result = default(std._Scalar_ptr_iterator_tag);
-        return result;
+        return default(std._Scalar_ptr_iterator_tag);
     }
 
     internal static unsafe void ShortDestroyRange(short* _First, short* _Last, std.ShortAllocator* _Al, std._Scalar_ptr_iterator_tag __unnamed003)
@@ -327,8 +326,7 @@ internal partial class Module1
 
     internal static unsafe std._Scalar_ptr_iterator_tag IteratorPointerCategory(std.ShortVectorIterator* iterator, short** pointer)
     {
-        std._Scalar_ptr_iterator_tag result = default(std._Scalar_ptr_iterator_tag);
-        return result;
+        return default(std._Scalar_ptr_iterator_tag);
     }
 
     /// <summary>
@@ -371,16 +369,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool IteratorBaseAuxHasContainer(std._Iterator_base_aux* self)
     {
-        int hasContainer;
-        if (*(int*)self == 0)
-        {
-            hasContainer = 0;
-        }
-        else
-        {
-            hasContainer = 1;
-        }
-        return hasContainer != 0;
+        return *(int*)self != 0;
     }
 
     internal static unsafe int IPPortGetPort(IPPort* self)
@@ -460,7 +449,7 @@ internal partial class Module1
             {
                 if (!constructed)
                 {
-                    delete((void*)memory);
+                    delete(memory);
                 }
             }
             Concurrency = indepConcurrency;
@@ -489,7 +478,7 @@ internal partial class Module1
         {
             if (!constructed)
             {
-                delete((void*)memory);
+                delete(memory);
             }
         }
         return (IndepSimpleThread*)thread;
@@ -542,7 +531,7 @@ internal partial class Module1
         GpDtor(self);
         if ((flags & 1U) != 0U)
         {
-            delete((void*)self);
+            delete(self);
         }
         return self;
     }
@@ -568,7 +557,7 @@ internal partial class Module1
         {
             if (!constructed)
             {
-                delete((void*)memory);
+                delete(memory);
             }
         }
         return (UDPSender*)sender;
@@ -677,7 +666,7 @@ internal partial class Module1
         {
             if (!constructed)
             {
-                delete((void*)memory);
+                delete(memory);
             }
         }
         return (AudioIn*)audio;
@@ -714,7 +703,7 @@ internal partial class Module1
         {
             if (!constructed)
             {
-                delete((void*)senderMemory);
+                delete(senderMemory);
             }
         }
         *(int*)((IntPtr)self + 4) = (int)sender;
@@ -738,7 +727,7 @@ internal partial class Module1
         {
             if (!constructed)
             {
-                delete((void*)buffersMemory);
+                delete(buffersMemory);
             }
         }
         *(int*)((IntPtr)self + 8) = (int)buffers;
@@ -761,7 +750,7 @@ internal partial class Module1
         {
             if (!constructed)
             {
-                delete((void*)addressesMemory);
+                delete(addressesMemory);
             }
         }
         *(int*)((IntPtr)self + 12) = (int)addresses;
@@ -785,7 +774,7 @@ internal partial class Module1
         {
             if (!constructed)
             {
-                delete((void*)audioMemory);
+                delete(audioMemory);
             }
         }
         *(int*)((IntPtr)self + 16) = (int)audio;
@@ -799,7 +788,7 @@ internal partial class Module1
         ServiceAddressesDtor(self);
         if ((flags & 1U) != 0U)
         {
-            delete((void*)self);
+            delete(self);
         }
         return self;
     }
@@ -809,7 +798,7 @@ internal partial class Module1
         SharedBuffersDtor(self);
         if ((flags & 1U) != 0U)
         {
-            delete((void*)self);
+            delete(self);
         }
         return self;
     }
@@ -1027,16 +1016,7 @@ internal partial class Module1
     internal static unsafe bool MapIteratorNotEqual(std.Map.ConstIterator* self, std.Map.ConstIterator* _Right)
     {
         uint container = (uint)*(int*)self;
-        int hasContainer;
-        if (container == 0U)
-        {
-            hasContainer = 0;
-        }
-        else
-        {
-            hasContainer = 1;
-        }
-        if (hasContainer == 0 || container != (uint)*(int*)_Right)
+        if (container == 0U || container != (uint)*(int*)_Right)
         {
             _invalid_parameter_noinfo();
         }
@@ -1147,16 +1127,7 @@ internal partial class Module1
     internal static unsafe bool SetIteratorNotEqual(std.Set.ConstIterator* self, std.Set.ConstIterator* _Right)
     {
         uint container = (uint)*(int*)self;
-        int hasContainer;
-        if (container == 0U)
-        {
-            hasContainer = 0;
-        }
-        else
-        {
-            hasContainer = 1;
-        }
-        if (hasContainer == 0 || container != (uint)*(int*)_Right)
+        if (container == 0U || container != (uint)*(int*)_Right)
         {
             _invalid_parameter_noinfo();
         }
@@ -1263,7 +1234,7 @@ internal partial class Module1
         byte* buffer = (byte*)*(int*)self;
         if (buffer != null)
         {
-            delete((void*)buffer);
+            delete(buffer);
         }
     }
 
@@ -1553,7 +1524,7 @@ internal partial class Module1
             std.ShortVector* buffer = (std.ShortVector*)*(int*)BufferPtrVectorAt(buffers, index);
             ShortVectorTidy(buffer);
             ShortVectorAuxDtor((std.ShortVectorAux*)buffer);
-            delete((void*)buffer);
+            delete(buffer);
         }
         delete((void*)*(int*)((IntPtr)buffers + 12));
         BufferRingDtor((boost.BufferRing*)((IntPtr)self + 28));
@@ -1880,7 +1851,7 @@ internal partial class Module1
             StringDtor((std.CxxString*)last);
         }
         delete((void*)first);
-        delete((void*)current);
+        delete(current);
     }
 
     internal static unsafe ServiceDelegateImp* CreateServiceDelegate()

@@ -38,7 +38,7 @@ unsafe partial class UDPReceiverWinDotNetManaged : IDisposable
         if(_vDataBuffer != null)
         {
             GlobalFunctions.DestroyBuffer(_vDataBuffer);
-            GlobalFunctions.Delete((void*)_vDataBuffer);
+            GlobalFunctions.Delete(_vDataBuffer);
         }
     }
 
@@ -122,7 +122,7 @@ unsafe partial class UDPReceiverWinDotNetManaged : IDisposable
             if (_vDataBuffer != null)
             {
                 GlobalFunctions.DestroyBuffer(_vDataBuffer);
-                GlobalFunctions.Delete((void*)_vDataBuffer);
+                GlobalFunctions.Delete(_vDataBuffer);
                 _vDataBuffer = null;
             }
         }

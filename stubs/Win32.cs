@@ -30,14 +30,14 @@ internal partial class Module1
     {
         for (long hint = 0x20000000; hint + LowHeapSize <= 0x80000000; hint += LowHeapSize)
         {
-            IntPtr region = mmap(new IntPtr(hint), new UIntPtr((ulong)LowHeapSize), 3, 0x2 | 0x20 | 0x4000 | 0x100000, -1, IntPtr.Zero);
+            IntPtr region = mmap(new IntPtr(hint), new UIntPtr(LowHeapSize), 3, 0x2 | 0x20 | 0x4000 | 0x100000, -1, IntPtr.Zero);
             if (region.ToInt64() == hint)
             {
                 return hint;
             }
             if (region.ToInt64() != -1)
             {
-                munmap(region, new UIntPtr((ulong)LowHeapSize));
+                munmap(region, new UIntPtr(LowHeapSize));
             }
         }
         throw new OutOfMemoryException("no address range below 2 GB is free");

@@ -12,7 +12,7 @@ internal class PairMap
 {
 #region CONSTRUCTORS
 public PairMap(PairMap _Right)
-		: base((MapBase)_Right)
+		: base(_Right)
 		{	// construct map with nodes from _Right
 		}
 
