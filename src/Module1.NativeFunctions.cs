@@ -52,7 +52,7 @@ internal partial class Module1
     {
     }
 
-    internal static unsafe void* @new(uint __unnamed000, void* _Where)
+    internal static unsafe void* @new(uint _Size, void* _Where)
     {
         return _Where;
     }
@@ -169,7 +169,7 @@ internal partial class Module1
         return self;
     }
 
-    internal static unsafe void AuxAllocatorDeallocate(std.AuxAllocator* self, std._Aux_cont* _Ptr, uint __unnamed001)
+    internal static unsafe void AuxAllocatorDeallocate(std.AuxAllocator* self, std._Aux_cont* _Ptr, uint _Count)
     {
         delete(_Ptr);
     }
@@ -234,7 +234,7 @@ internal partial class Module1
         return self;
     }
 
-    internal static unsafe void ShortAllocatorDeallocate(std.ShortAllocator* self, short* _Ptr, uint __unnamed001)
+    internal static unsafe void ShortAllocatorDeallocate(std.ShortAllocator* self, short* _Ptr, uint _Count)
     {
         delete(_Ptr);
     }
@@ -315,7 +315,7 @@ internal partial class Module1
         return default(std._Scalar_ptr_iterator_tag);
     }
 
-    internal static unsafe void ShortDestroyRange(short* _First, short* _Last, std.ShortAllocator* _Al, std._Scalar_ptr_iterator_tag __unnamed003)
+    internal static unsafe void ShortDestroyRange(short* _First, short* _Last, std.ShortAllocator* _Al, std._Scalar_ptr_iterator_tag _Cat)
     {
     }
 
@@ -333,7 +333,7 @@ internal partial class Module1
     /// Uses memmove_s, so overlapping source and destination ranges copy correctly. An empty range
     /// copies nothing but still returns _Dest as the new end.
     /// </summary>
-    internal static unsafe short* ShortCopyRange(short* _First, short* _Last, short* _Dest, std.ShortAllocator* __unnamed003, std._Scalar_ptr_iterator_tag __unnamed004, std._Range_checked_iterator_tag __unnamed005)
+    internal static unsafe short* ShortCopyRange(short* _First, short* _Last, short* _Dest, std.ShortAllocator* _Al, std._Scalar_ptr_iterator_tag _Cat, std._Range_checked_iterator_tag _Tag)
     {
         uint count = (uint)(_Last - _First);
         int byteCount = (int)count * 2;
@@ -345,7 +345,7 @@ internal partial class Module1
         return end;
     }
 
-    internal static unsafe short* ShortIteratorCheckedBaseTagged(std.ShortVectorIterator* _It, std._Different_checked_iterator_base_type_tag __unnamed001)
+    internal static unsafe short* ShortIteratorCheckedBaseTagged(std.ShortVectorIterator* _It, std._Different_checked_iterator_base_type_tag _Tag)
     {
         return (short*)*(int*)((IntPtr)_It + 4);
     }
